@@ -11,7 +11,8 @@ using Microsoft.Extensions.Options;
 namespace DataBrowser.INF.GeometryDb
 {
     /// <summary>
-    /// Picks the boundary-data store from GeoDatabaseConfig: the in-memory geometry manager, or a
+    /// Picks the boundary-data store from GeoDatabaseConfig: the geometry manager over the geometry
+    /// database (mode Database, the mode in which GeometryDbContextFactory makes contexts), or a
     /// SQL Server store built fresh on each call.
     /// </summary>
     public class GeoDBFactory : IGeoDBFactory
@@ -38,15 +39,15 @@ namespace DataBrowser.INF.GeometryDb
         }
 
         /// <summary>
-        /// Only valid in InMemory mode; any other mode throws rather than handing back the wrong
+        /// Only valid in Database mode; any other mode throws rather than handing back the wrong
         /// store.
         /// </summary>
         public IGeoDB GetGeoDB()
         {
-            if (_geoDatabaseConfig.GeoType != GeoDatabaseType.InMemory)
+            if (_geoDatabaseConfig.GeoType != GeoDatabaseType.Database)
             {
                 throw new InvalidOperationException(
-                    $"Geo database is not configured for mode {GeoDatabaseType.InMemory}");
+                    $"Geo database is not configured for mode {GeoDatabaseType.Database}");
             }
 
             return _geometryManager;
@@ -78,7 +79,7 @@ namespace DataBrowser.INF.GeometryDb
         /// </summary>
         public IGeoDBBase GetGeoDBBase()
         {
-            if (_geoDatabaseConfig.GeoType == GeoDatabaseType.InMemory)
+            if (_geoDatabaseConfig.GeoType == GeoDatabaseType.Database)
             {
                 return _geometryManager;
             }

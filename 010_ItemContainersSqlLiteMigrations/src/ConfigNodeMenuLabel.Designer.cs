@@ -9,10 +9,7 @@ using ItemContainers.Domain.Entities;
 using ItemContainers.Domain.Entities.Configuration;
 using ItemContainers.Domain.Entities.Filters;
 using ItemContainers.Domain.Entities.ItemContainers;
-using ItemContainers.Domain.Entities.Posts;
 using ItemContainers.Domain.Entities.TransatableItems;
-using ItemContainers.Domain.Entities.TransatableWordings;
-using ItemContainers.Domain.Entities.UploadXml;
 
 #nullable disable
 

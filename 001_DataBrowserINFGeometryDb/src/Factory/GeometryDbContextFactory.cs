@@ -1,4 +1,3 @@
-using DatabrowserAPI.Utility.Reader;
 using DataBrowser.API.INF.Domain.DBDefinition;
 using DataBrowser.INF.GeometryDb.Context;
 using DataBrowser.INF.GeometryDb.Context.Interfaces;

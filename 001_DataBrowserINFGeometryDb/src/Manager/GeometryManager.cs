@@ -302,7 +302,8 @@ namespace DataBrowser.INF.GeometryDb.Manager
             // forceNodeSpecific requests the node's own context for writing. The context is
             // disposed at the end of the method through using.
             using var guard = await LogAndGetContext("SaveGeometriesRange", nodeCode,  forceNodeSpecific: true);
-            
+            if (guard == null)
+                return false;
             using var transaction = guard.GetDatabase().BeginTransaction();
 
 
@@ -313,14 +314,10 @@ namespace DataBrowser.INF.GeometryDb.Manager
                 if (geometriesDb == null)
                     return false;
 
-                // When the node has no stored shapes, mustRemoveGeometries stays false and nothing
-                // is saved. The method then logs an error and returns false.
-                var mustRemoveGeometries = geometriesDb.Any();
-
-                // New shapes are saved only when the removal of the old ones succeeds. This keeps
-                // the replacement all-or-nothing inside the transaction.
-                if (mustRemoveGeometries)
-                    mustRemoveGeometries = await guard.RemoveAllRangeAsync(geometriesDb);
+                // New shapes are saved only when the removal of the old ones succeeds; a node with
+                // no stored shapes counts as removed. This keeps the replacement all-or-nothing
+                // inside the transaction.
+                var mustRemoveGeometries = await guard.RemoveAllRangeAsync(geometriesDb);
 
                 if (mustRemoveGeometries)
                 {

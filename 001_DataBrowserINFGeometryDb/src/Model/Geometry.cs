@@ -15,7 +15,8 @@ namespace DataBrowser.INF.GeometryDb.Model
         public int NutsLevel { get; set; }
         public string Source { get; set; }
         public string Wkt { get; set; }
-        public List<string> AlternativeIds { get; set; }
+        // Nullable as in IGeometry: GeometryConfig stores an empty list as null.
+        public List<string>? AlternativeIds { get; set; }
         public int YearStart { get; set; }
         public int YearEnd { get; set; }
 

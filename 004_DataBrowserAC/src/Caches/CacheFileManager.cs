@@ -410,12 +410,13 @@ namespace DataBrowser.AC.Caches
         {
             // The node and language folders are created one level at a time, and the language path
             // is rebuilt through GetPathCacheFileWithLang.
-            if (!Directory.Exists(savedDataFilePath))
+            var basePath = GetCacheFileBasePath(savedDataFilePath);
+            if (!Directory.Exists(basePath))
             {
-                Directory.CreateDirectory(savedDataFilePath);
+                Directory.CreateDirectory(basePath);
             }
 
-            var dataFileDirectoryPath = Path.Combine(savedDataFilePath ?? "", $"Node{nodeId}");
+            var dataFileDirectoryPath = Path.Combine(basePath, $"Node{nodeId}");
 
             // create directory if doesn't exist
             if (!Directory.Exists(dataFileDirectoryPath))

@@ -10,7 +10,6 @@ using DataBrowser.Domain.Entities.Hubs;
 using DataBrowser.Domain.Entities.Nodes;
 using DataBrowser.Domain.Interfaces.Repositories;
 using DataBrowser.Interfaces.Cache;
-using DataBrowser.Interfaces.Catalog;
 using DataBrowser.Interfaces.Configuration;
 using DataBrowser.Interfaces.Workers;
 using DataBrowser.Interfaces.Workers.DataflowVariables;
@@ -596,7 +595,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
         List<string> lstArticolations = new List<string>();
         // Dimensions hidden for this structure are left out of the articolation, and the measure
         // dimension is left out as well.
-        var dimensionsToHide = dataflowMetadata.Dataflow.GetCriteriaToHideForStructure(dataflowMetadata.Dsd);
+        var dimensionsToHide = DataflowUtility.GetCriteriaToHideForStructure(dataflowMetadata.Dataflow, dataflowMetadata.Dsd, null);
         List<Dimension> dimensions = dataflowMetadata.Dsd.Dimensions.Where(d => !dimensionsToHide.Contains(d.Id)).ToList();
 
         foreach (var dimension in dimensions)

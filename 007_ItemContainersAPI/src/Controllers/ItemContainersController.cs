@@ -186,9 +186,8 @@ namespace ItemContainers.API.Controllers
             }
             if (result.NotFound)
             {
-                // The NotFound case returns the default status of this helper, 500, with a JSON
-                // message, not 404.
-                return ControllerUtils.CreateErrorContentResult("Delete ItemContainers error",_logger);
+                // The NotFound case returns 404 with the message as text.
+                return ControllerUtils.CreateError404ContentResult($"ItemContainer {id} not found", _logger);
             }
 
             return ControllerUtils.CreateOkContentResult(result.Deleted);

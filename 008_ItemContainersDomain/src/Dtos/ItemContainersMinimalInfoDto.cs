@@ -13,6 +13,7 @@ public class ItemContainersMinimalInfoDto
     public ItemContainersMinimalInfoDto(ItemContainer item, IEnumerable<ConfigNodesDto> configNodesDtos, IEnumerable<ConfigHubsDto> configHubsDtos)
     {
         Id = item.ItemContainerId;
+        Identifier = item.Identifier;
         // Throws if two title translations share a language.
         Title = item.Title?.TransatableItemValues?.ToDictionary(val => val.Language, val => val.Value);
         FilterId = item.FilterFk;

@@ -9,5 +9,5 @@ public interface IGeometryManager : IGeoDB
     /// A null result means nothing could be read. Otherwise the tuple pairs the geometries with a
     /// flag.
     /// </summary>
-    Task<(List<IGeometry>, bool)?> GetAllGeometriesAsync(string nodeCode);
+    Task<(List<IGeometry> geometries, bool exists)?> GetAllGeometriesAsync(string nodeCode);
 }

@@ -2,7 +2,6 @@ using System.Net;
 using ItemContainers.API.Models;
 using ItemContainers.Domain.Dtos;
 using ItemContainers.Domain.Enumerations;
-using DatabrowserAPI.Export.CSV;
 using Microsoft.AspNetCore.Http.Extensions;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Net.Http.Headers;

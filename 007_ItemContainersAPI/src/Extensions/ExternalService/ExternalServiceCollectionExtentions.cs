@@ -9,7 +9,6 @@ using DatabrowserAPI.AC.Serialization;
 using DatabrowserAPI.Interfaces.Mediator;
 using DatabrowserAPI.INF.Domain.Configuration;
 using ItemContainers.API.Services;
-using ItemContainers.API.Services.ExternalService;
 using ItemContainers.CQRS.Commands.ItemContainers;
 using ItemContainers.CQRS.Common.Authorization;
 using ItemContainers.CQRS.Rules;

@@ -1,3 +1,5 @@
+using DataBrowser.Domain.Dtos;
+
 namespace ItemContainers.Domain.Dtos.ImportDto;
 
 /// <summary>

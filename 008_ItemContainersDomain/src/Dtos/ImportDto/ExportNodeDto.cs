@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DataBrowser.Domain.Dtos;
 using Databrowser.API.INF.Domain.Models.Dto.ViewTemplate;
 
 namespace ItemContainers.Domain.Dtos.ImportDto;

@@ -1,5 +1,3 @@
-using Databrowser.API.INF.Domain.Models.Dto.DashboardConfigurations;
-using DataBrowser.Domain.Dtos.Node;
 
 
 namespace ItemContainers.Domain.Dtos.ImportDto

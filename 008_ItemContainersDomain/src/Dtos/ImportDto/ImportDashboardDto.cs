@@ -1,5 +1,3 @@
-using Databrowser.API.INF.Domain.Models.Dto.Configurations;
-using Databrowser.API.INF.Domain.Models.Dto.DashboardConfigurations;
 using System.Collections.Generic;
 
 namespace ItemContainers.Domain.Dtos.ImportDto

@@ -1,4 +1,3 @@
-using DataBrowser.Domain.Dtos.Node;
 using System.Collections.Generic;
 
 namespace ItemContainers.Domain.Dtos.ImportDto

@@ -1,5 +1,4 @@
 using Databrowser.API.INF.Domain.Models.Dto.ViewTemplate;
-using Databrowser.API.INF.Domain.Models.Dto.ViewTemplate.CategorizedViewTemplate;
 
 using System.Collections.Generic;
 

@@ -1,0 +1,17 @@
+namespace DataBrowser.INF.ArtefactCache.Model
+{
+    using System;
+    using System.Collections.Generic;
+
+    // A cached Codelist of a node, with when it was last read and written.
+    public class Codelist
+    {
+        public int Id { get; set; }
+        public int NodeId { get; set; }
+        public string ArtefactId { get; set; }
+        public DateTime LastGet { get; set; }
+        public DateTime LastSet { get; set; }
+        public virtual BlobArtefactData Data { get; set; }
+        public virtual ICollection<Dsd> Dsds { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DatabrowserAPI.Interfaces.Database
+{
+    public interface IDBDefinition
+    {
+        string GetConnectionString();
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataBrowser.Interfaces.Database
+{
+    public interface IGeoDBFactory
+    {
+        IGeoDB GetGeoDB();
+        IGeoDBBase GetGeoDBAst();
+        IGeoDBBase GetGeoDBBase();
+    }
+}

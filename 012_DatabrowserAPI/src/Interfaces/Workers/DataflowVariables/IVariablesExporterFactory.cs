@@ -1,0 +1,7 @@
+namespace DataBrowser.Interfaces.Workers.DataflowVariables
+{
+    public interface IVariablesExporterFactory
+    {
+        IVariablesExporter GetExporter(string exporterType);
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataBrowser.Interfaces.Workers
+{
+    using System.Threading.Tasks;
+
+    public interface INodeDataflowDataCacheGenerator
+    {
+        Task RefreshAllDataflowAsync();
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataBrowser.Specifications
+{
+    using System;
+    using System.Linq.Expressions;
+
+    public interface ISpecification<T>
+    {
+        Expression<Func<T, bool>> Criteria { get; }
+    }
+}

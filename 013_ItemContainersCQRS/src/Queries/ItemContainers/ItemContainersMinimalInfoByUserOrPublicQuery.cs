@@ -1,0 +1,73 @@
+using System.Net;
+using System.Security.Claims;
+using AutoMapper;
+using ItemContainers.CQRS.Common.Authorization;
+using ItemContainers.CQRS.ItemContainers.Common;
+using ItemContainers.Domain.Authorization;
+using ItemContainers.Domain.Dtos;
+using ItemContainers.Domain.Dtos.Common;
+using ItemContainers.Domain.Entities.ItemContainers;
+using ItemContainers.Infrastructure.Interfaces.Repositories;
+using MediatR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
+
+namespace ItemContainers.CQRS.Queries.ItemContainers
+{
+    /// <summary>
+    /// Minimal info of every container the caller may read, ordered by weight.
+    /// </summary>
+    public class ItemContainersMinimalInfoByUserOrPublicQuery : IRequest<ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>>
+    {
+        public ItemContainersMinimalInfoByUserOrPublicQuery(ClaimsPrincipal user, IHeaderDictionary headers)
+        {
+            User = user;
+            Headers = headers;
+        }
+
+        public ClaimsPrincipal User { get; }
+        public IHeaderDictionary Headers { get; }
+    }
+
+    public class ItemContainersMinimalInfoByUserOrPublicQueryHandler : IRequestHandler<ItemContainersMinimalInfoByUserOrPublicQuery, ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>>
+    {
+        private readonly IRepository<ItemContainer> _repository;
+        private readonly ICoreIntegrationService _coreIntegrationService;
+        private readonly IAuthorizationFilterFactory _authorizationFilterFactory;
+        private readonly IMapper _mapper;
+        private readonly ILogger<ItemContainersMinimalInfoByUserOrPublicQueryHandler> _logger;
+
+        public ItemContainersMinimalInfoByUserOrPublicQueryHandler(IRepository<ItemContainer> repository, ICoreIntegrationService coreIntegrationService,
+            IAuthorizationFilterFactory authorizationFilterFactory, IMapper mapper, ILogger<ItemContainersMinimalInfoByUserOrPublicQueryHandler> logger)
+        {
+            _repository = repository;
+            _coreIntegrationService = coreIntegrationService;
+            _authorizationFilterFactory = authorizationFilterFactory;
+            _mapper = mapper;
+            _logger = logger;
+        }
+
+        public async Task<ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>> Handle(ItemContainersMinimalInfoByUserOrPublicQuery request, CancellationToken cancellationToken)
+        {
+            try
+            {
+                var (userId, isAdmin) = await ItemContainerCommon.GetCallerAsync(_coreIntegrationService, request.Headers);
+                var result = (await _repository.ListAllAsync())
+                    .Where(c => _authorizationFilterFactory.GetFilter(c.Type)?.CanRead(c, userId, isAdmin) == true)
+                    .OrderBy(c => c.Weight)
+                    .Select(c => new ItemContainersMinimalInfoDto(c,
+                        _mapper.Map<List<ConfigNodesDto>>(c.ConfigNodes), _mapper.Map<List<ConfigHubsDto>>(c.ConfigHubs))
+                    {
+                        OwnerId = c.UserFk
+                    })
+                    .ToList();
+                return new ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>(result);
+            }
+            catch (Exception e)
+            {
+                _logger.LogError(e, "Listing item containers failed");
+                return new ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>(HttpStatusCode.InternalServerError);
+            }
+        }
+    }
+}
