@@ -8,6 +8,7 @@ using DataBrowser.AC.Middleware;
 using DataBrowser.AC.Nodes;
 using DataBrowser.AC.UseCases;
 using DataBrowser.AC.Workers;
+using DataBrowser.AC.Workers.DataflowVariables;
 using DataBrowser.API.Workers;
 using DataBrowser.Domain.Interfaces.Repositories;
 using DataBrowser.Entities.SQLite;
@@ -19,12 +20,15 @@ using DataBrowser.INF.GeometryDb.Manager;
 using DataBrowser.INF.GeometryDb.Manager.Interfaces;
 using DataBrowser.INF.GeometryDb.Model;
 using DataBrowser.Interfaces.Cache;
+using DataBrowser.Interfaces.Configuration;
 using DataBrowser.Interfaces.Database;
 using DataBrowser.Interfaces.Workers;
+using DataBrowser.Interfaces.Workers.DataflowVariables;
 using Databrowser.API.EndPointConnector.Interfaces;
 using Databrowser.API.EndPointConnector.Stub;
 using Databrowser.Interfaces.CatalogGeoInfo;
 using DatabrowserAPI.AC.CQRS.Mediator;
+using DataBrowserAPI.AC.Utility;
 using DatabrowserAPI.Interfaces.Domain;
 using DatabrowserAPI.Interfaces.Mediator;
 using DatabrowserAPI.Interfaces.RequestContext;
@@ -75,6 +79,10 @@ services.AddScoped<INodeDataflowDataCacheGenerator, NodeDataflowDataCacheGenerat
 services.AddScoped<IExpiredCacheCleaner, ExpiredCacheCleaner>();
 services.AddScoped<IExpiredCacheCleanerWorker, ExpiredCacheCleanerWorker>();
 services.AddHostedService<ExpiredCacheCleanerService>();
+services.Configure<DataflowVariablesGeneratorWorkerConfig>(builder.Configuration.GetSection("DataflowVariablesGeneratorWorkerConfig"));
+services.Configure<GeneralConfig>(builder.Configuration.GetSection("GeneralConfig"));
+services.AddScoped<IVariablesExporterFactory, VariablesExporterFactory>();
+services.AddScoped<IDataflowVariablesGenerator, DataflowVariablesGenerator>();
 
 services.Configure<GeoDatabaseConfig>(builder.Configuration.GetSection("GeoDatabaseConfig"));
 services.AddScoped<IGeometryDbContextFactory, GeometryDbContextFactory>();
@@ -82,6 +90,7 @@ services.AddScoped<IGeometryManager, GeometryManager>();
 services.AddScoped<IGeoDBFactory, GeoDBFactory>();
 
 var app = builder.Build();
+DataBrowserDirectory.StorageDirectory = StoragePath(app.Services, "");
 
 using (var scope = app.Services.CreateScope())
 {
@@ -95,6 +104,7 @@ app.UseRewriter(new RewriteOptions().Add(new RedirectIndexRequests(app.Configura
 app.MapPost("/Workers/CatalogCache", (ICatalogCacheGenerator generator) => generator.RefreshCatalogAsync());
 app.MapPost("/Workers/TemplateCache", (ITemplateCacheGenerator generator) => generator.RefreshAllTemplateAsync());
 app.MapPost("/Workers/ExpiredCache", (IExpiredCacheCleaner cleaner) => cleaner.ClearExpiredCache());
+app.MapPost("/Workers/DataflowVariables", (IDataflowVariablesGenerator generator) => generator.GenerateDataflowVariablesAsync());
 app.MapPost("/Nodes/{nodeId:int}/Workers/DataflowCache", (INodeDataflowDataCacheGenerator generator) => generator.RefreshAllDataflowAsync());
 
 var geometries = app.MapGroup("/Nodes/{nodeCode}/Geometries");

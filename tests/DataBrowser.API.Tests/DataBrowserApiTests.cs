@@ -10,6 +10,8 @@ namespace DataBrowser.API.Tests
     using DataBrowser.Interfaces.Workers;
     using DataBrowser.Specifications;
     using DataBrowserAPI.AC.Exceptions;
+    using DatabrowserAPI.AC.Serialization;
+    using DatabrowserAPI.INF.Domain.Models.Dto;
     using DatabrowserAPI.Interfaces.Mediator;
     using DatabrowserAPI.Interfaces.RequestContext;
     using Microsoft.AspNetCore.Mvc.Testing;
@@ -63,8 +65,11 @@ namespace DataBrowser.API.Tests
                 context.OverwriteUserLang("it");
                 return sp.GetRequiredService<Databrowser.Interfaces.CatalogGeoInfo.IDataBrowserCatalog>().GetNodeCatalog("SDMX");
             });
-            Assert.Contains("\"label\":\"Popolazione\",\"datasetIdentifiers\":[\"IT1+DF_POP+1.0\"]", catalog);
-            Assert.Contains("\"identifier\":\"IT1+DF_POP_LINKED+1.0\"", catalog);
+            var view = DataBrowserJsonSerializer.DeserializeObject<NodeCatalogModelView>(catalog);
+            var category = view.CategoryGroups.Single().Categories.Single().ChildrenCategories.Single();
+            Assert.Equal("Popolazione", category.Label);
+            Assert.Equal("Popolazione residente", view.DatasetMap[Assert.Single(category.DatasetIdentifiers)].Title);
+            Assert.Equal("IT1+DF_POP_LINKED+1.0", view.DatasetUncategorized.Single().Identifier);
         }
 
         [Fact]

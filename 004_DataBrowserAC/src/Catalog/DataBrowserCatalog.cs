@@ -71,7 +71,7 @@ namespace DataBrowser.AC.Catalog
                 DatasetMap = categorised.ToDictionary(d => d.Id, d => GetDataset(d, lang)),
                 DatasetUncategorized = dataflows.Except(categorised).Select(d => GetDataset(d, lang)).ToList()
             };
-            catalogJson = catalog.SerializeObject(true);
+            catalogJson = catalog.SerializeObject(false);
             await _catalogCache.SetCatalogAsync(nodeId, lang, catalogJson).ConfigureAwait(true);
             return catalogJson;
         }

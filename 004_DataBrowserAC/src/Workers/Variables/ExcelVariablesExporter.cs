@@ -124,7 +124,7 @@ public class ExcelVariablesExporter : VariablesExporter, IVariablesExporter
         IDrawing comment = _currentWorkSheet.CreateDrawingPatriarch();
 
         //Define position of the comment in the spreadsheet
-        IClientAnchor anchor = new XSSFClientAnchor() { AnchorType = AnchorType.MoveAndResize };
+        IClientAnchor anchor = new XSSFClientAnchor(0, 0, 0, 0, cell.ColumnIndex, cell.RowIndex, cell.ColumnIndex + 2, cell.RowIndex + 3) { AnchorType = AnchorType.MoveAndResize };
 
         IComment newComment = comment.CreateCellComment(anchor);
 
