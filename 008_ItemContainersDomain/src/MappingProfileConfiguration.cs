@@ -315,11 +315,10 @@ namespace ItemContainers.Domain
                         continue;
                     }
                 
-                    // The condition binds as Widget OR (WidgetDashboard AND type name match), so
-                    // every item of a Widget becomes an ItemViewSnapshot via the "as" cast. For a
-                    // WidgetDashboard only items whose Type equals "itemviewtemplatedto" ignoring
-                    // case are snapshotted; all other items map to plain Item.
-                    if (type == ItemContainerType.Widget || type == ItemContainerType.WidgetDashboard &&  item.Type.ToLower()  == nameof(ItemViewTemplateDto).ToLower())
+                    // For a Widget or a WidgetDashboard only items whose Type equals
+                    // "itemviewtemplatedto" ignoring case are snapshotted; all other items map to
+                    // plain Item.
+                    if ((type == ItemContainerType.Widget || type == ItemContainerType.WidgetDashboard) &&  item.Type.ToLower()  == nameof(ItemViewTemplateDto).ToLower())
                     {
                         // stored as a snapshot
                         itens.Add(mapper.Map<ItemViewTemplateDto, ItemViewSnapshot>(item as ItemViewTemplateDto));

@@ -170,7 +170,7 @@ namespace ItemContainers.API.Tests
         [Fact]
         public async Task Widgets_StoreViewCellsAsSnapshots_DashboardsDoNot()
         {
-            const string cell = ""","item":[[{"type":"itemViewTemplateDto","id":3,"nodeId":1,"viewTemplate":{"datasetId":"DF"}}]]""";
+            const string cell = ""","item":[[{"type":"itemViewTemplateDto","id":3,"nodeId":1,"viewTemplate":{"datasetId":"DF"}},{"type":"itemRichTextDto","column":1,"data":{"en":"text"}}]]""";
             var widget = await CreateId(Alice, """{"type":"Widget","title":{"en":"Snap"}""" + cell + "}", "Widgets");
             var dashboard = await CreateId(Alice, Body("""{"en":"Snap"}""", cell));
 
@@ -178,6 +178,7 @@ namespace ItemContainers.API.Tests
             Assert.Equal("DF", Cell((await Get(Alice, $"Widgets/{widget}")).Json!.Value).GetProperty("viewTemplate").GetProperty("datasetId").GetString());
             Assert.False(Cell((await Get(Alice, $"Widgets/{widget}?includeViewsData=false")).Json!.Value).TryGetProperty("viewTemplate", out _));
             Assert.False(Cell((await Get(Alice, $"Dashboards/{dashboard}")).Json!.Value).TryGetProperty("viewTemplate", out _));
+            Assert.Equal("text", (await Get(Alice, $"Widgets/{widget}")).Json!.Value.GetProperty("item")[0][1].GetProperty("data").GetProperty("en").GetString());
         }
     }
 }
