@@ -163,22 +163,23 @@ namespace DataBrowser.AC.Caches
                 {
                     using (FileStream compressedFileStream = File.Create(fileToCompress.FullName + GZIP_EXTENSION))
                     {
-                        using (GZipStream compressionStream = new GZipStream(compressedFileStream, CompressionMode.Compress))
+                        using (GZipStream compressionStream = new GZipStream(compressedFileStream, CompressionMode.Compress, true))
                         {
                             originalFileStream.CopyTo(compressionStream);
-
-                            fileSize = compressedFileStream.Length / 1024;
-                            // The size is reported in whole KB with a floor of 1. For example, 700
-                            // bytes give 0, which is reported as 1.
-                            if (fileSize == 0)
-                            {
-                                fileSize = 1;
-                            }
-
-                            // The returned name includes ".gz", and that is the name GetCacheFile
-                            // and the delete methods expect.
-                            fileName = fileName + GZIP_EXTENSION;
                         }
+
+                        // Read once the compressor is disposed, so its buffered output counts.
+                        fileSize = compressedFileStream.Length / 1024;
+                        // The size is reported in whole KB with a floor of 1. For example, 700
+                        // bytes give 0, which is reported as 1.
+                        if (fileSize == 0)
+                        {
+                            fileSize = 1;
+                        }
+
+                        // The returned name includes ".gz", and that is the name GetCacheFile
+                        // and the delete methods expect.
+                        fileName = fileName + GZIP_EXTENSION;
                     }
                 }
             }
