@@ -41,7 +41,7 @@ namespace Databrowser.API.EndPointConnector.Stub
         {
             var all = Read<ArtefactContainer>("artefacts.json") ?? new ArtefactContainer();
             var result = Find(all, type, id);
-            if (refDetail is not (ReferenceDetailEnumType.None or ReferenceDetailEnumType.Self or ReferenceDetailEnumType.Parents
+            if (refDetail is not (ReferenceDetailEnumType.None or ReferenceDetailEnumType.Self
                 or ReferenceDetailEnumType.Ancestor or ReferenceDetailEnumType.Base))
             {
                 var references = new ArtefactContainer();

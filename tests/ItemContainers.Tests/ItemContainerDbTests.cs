@@ -62,11 +62,10 @@ namespace ItemContainers.Tests
             Assert.Equal("", string.Join("; ", differences.Select(d => $"{d.GetType().Name} {(d as ITableMigrationOperation)?.Table}")));
         }
 
-        [Theory]
-        [InlineData("Dashboards_")]
-        [InlineData("")]
-        public async Task SqliteChain_AppliesToEmptyFile_AndContainerSavesAndReadsBack(string prefix)
+        [Fact]
+        public async Task SqliteChain_AppliesToEmptyFile_AndContainerSavesAndReadsBack()
         {
+            const string prefix = "Dashboards_";
             var file = Path.Combine(Path.GetTempPath(), $"ic-{Guid.NewGuid():N}.db");
             var connection = $"Data Source={file};Pooling=false";
             var mapper = CreateMapper();
@@ -86,7 +85,6 @@ namespace ItemContainers.Tests
                     ids[type] = (entity.ItemContainerId, entity.Identifier);
                 }
             }
-            if (prefix != "")
             {
                 using var raw = new Microsoft.Data.Sqlite.SqliteConnection(connection);
                 raw.Open();

@@ -7,6 +7,7 @@ namespace DataBrowser.AC.Catalog
     using Databrowser.API.EndPointConnector.Interfaces;
     using Databrowser.Interfaces.CatalogGeoInfo;
     using DatabrowserAPI.AC.Serialization;
+    using DataBrowserAPI.AC.Utility.Helpers.ExtMethod;
     using DatabrowserAPI.Interfaces.Domain;
     using DatabrowserAPI.Interfaces.RequestContext;
     using DatabrowserAPI.INF.Domain.Models;
@@ -65,7 +66,7 @@ namespace DataBrowser.AC.Catalog
                 CategoryGroups = categorySchemes.Select(s => new CategoryGroupModelView
                 {
                     Id = s.Id,
-                    Label = Translate(s.Names, lang),
+                    Label = s.Names?.GetTranslateItem(lang),
                     Categories = GetCategories(s, null, categorisations, lang)
                 }).ToList(),
                 DatasetMap = categorised.ToDictionary(d => d.Id, d => GetDataset(d, lang)),
@@ -104,7 +105,7 @@ namespace DataBrowser.AC.Catalog
             return (scheme.Items ?? new()).Where(i => i.ParentId == parentId).Select(i => new CategoryModelView
             {
                 Id = i.Id,
-                Label = Translate(i.Names, lang),
+                Label = i.Names?.GetTranslateItem(lang),
                 DatasetIdentifiers = categorisations.Where(c => c.CategorySchemeId == scheme.Id && c.CategoryId == i.Id).Select(c => c.DataflowId).ToList(),
                 ChildrenCategories = GetCategories(scheme, i.Id, categorisations, lang)
             }).ToList();
@@ -112,17 +113,7 @@ namespace DataBrowser.AC.Catalog
 
         private static DatasetModelView GetDataset(Dataflow dataflow, string lang)
         {
-            return new DatasetModelView { Identifier = dataflow.Id, Title = Translate(dataflow.Names, lang) };
-        }
-
-        // The text in the language, else the first one.
-        private static string Translate(Dictionary<string, string> names, string lang)
-        {
-            if (names == null || !names.Any())
-            {
-                return null;
-            }
-            return names.TryGetValue(lang, out var name) ? name : names.Values.First();
+            return new DatasetModelView { Identifier = dataflow.Id, Title = dataflow.Names?.GetTranslateItem(lang) };
         }
     }
 }

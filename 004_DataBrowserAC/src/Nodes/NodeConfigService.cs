@@ -35,8 +35,6 @@ namespace DataBrowser.AC.Nodes
             }
             nodeConfig = new NodeConfiguration
             {
-                NodeId = node.NodeId,
-                Code = node.Code,
                 EndPoint = node.EndPoint,
                 CriteriaSelectionMode = node.CriteriaSelectionMode
             };
@@ -47,8 +45,6 @@ namespace DataBrowser.AC.Nodes
 
     public class NodeConfiguration : INodeConfiguration
     {
-        public int NodeId { get; set; }
-        public string Code { get; set; }
         public string EndPoint { get; set; }
         public string CriteriaSelectionMode { get; set; }
     }

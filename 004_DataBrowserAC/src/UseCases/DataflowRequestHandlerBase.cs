@@ -5,10 +5,10 @@ namespace DataBrowser.AC.UseCases
     using DataBrowser.AC.Utility;
     using DataBrowser.Interfaces.Cache;
     using Databrowser.API.EndPointConnector.Interfaces;
-    using DataBrowserAPI.AC.Exceptions;
     using DataBrowserAPI.AC.Utility;
     using DatabrowserAPI.Interfaces.Domain;
     using DatabrowserAPI.Interfaces.RequestContext;
+    using DatabrowserAPI.INF.Domain.Models;
     using Microsoft.Extensions.Logging;
 
     /// <summary>
@@ -35,14 +35,9 @@ namespace DataBrowser.AC.UseCases
 
         protected async Task<DataflowEndPoint> GetRealDataflowAsync(string dataflowId)
         {
-            var nodeConfig = await _nodeConfigService.GenerateNodeConfigAsync(_requestContext.NodeId).ConfigureAwait(true);
-            if (nodeConfig == null)
-            {
-                throw new ClientErrorException("NODE_NOT_FOUND", "Node not found");
-            }
-            var endPointConnector = await _endPointConnectorFactory.Create(nodeConfig, _requestContext, _loggerFactory, !_requestContext.IgnoreCache).ConfigureAwait(true);
-            return await DataflowUtility.GetRealDataflow(dataflowId.ConvertDataflowUriToDataflowId(), nodeConfig, endPointConnector, _loggerFactory,
-                _dataBrowserMemoryCache, _requestContext, _endPointConnectorFactory, _nodeConfigService).ConfigureAwait(true);
+            return await DataflowUtility.GetDataflowAndRelatedArtefacts(_nodeConfigService, _endPointConnectorFactory, _requestContext,
+                dataflowId.ConvertDataflowUriToDataflowId(), _dataBrowserMemoryCache, _loggerFactory, !_requestContext.IgnoreCache,
+                ArtefactType.ReferenceDetailEnumType.None).ConfigureAwait(true);
         }
     }
 }

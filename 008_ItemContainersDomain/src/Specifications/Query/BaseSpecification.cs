@@ -18,11 +18,11 @@ namespace ItemContainers.Domain.Specifications.Query
         public List<Expression<Func<T, object>>> Includes { get; } = new List<Expression<Func<T, object>>>();
         public List<string> IncludeStrings { get; } = new List<string>();
         public Expression<Func<T, object>> OrderBy { get; private set; }
-        public Expression<Func<T, object>> OrderByDescending { get; private set; }
-        public Expression<Func<T, object>> GroupBy { get; private set; }
-        public int Take { get; private set; }
-        public int Skip { get; private set; }
-        public bool IsPagingEnabled { get; private set; }
+        public Expression<Func<T, object>> OrderByDescending { get; }
+        public Expression<Func<T, object>> GroupBy { get; }
+        public int Take { get; }
+        public int Skip { get; }
+        public bool IsPagingEnabled { get; }
 
         protected void AddInclude(Expression<Func<T, object>> includeExpression)
         {

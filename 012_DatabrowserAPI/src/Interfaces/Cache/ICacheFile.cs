@@ -19,6 +19,5 @@ namespace DataBrowser.Interfaces.Cache
         string GetCodelistCacheFile(string savedDataFilePath, bool saveDataOnFile, string codelistCache, int nodeId, string lang);
         string SaveCodelistFile(string savedDataFilePath, bool saveDataOnFile, string codelistCache, int nodeId, string lang);
         void DeleteCodelistCacheFiles(string savedDataFilePath, bool saveDataOnFile, List<string> codelistsCache, int nodeId, List<string> langs);
-        void DeleteNodeCodelistsCacheFiles(string savedDataFilePath, bool saveDataOnFile, int nodeId);
     }
 }

@@ -23,11 +23,9 @@ namespace ItemContainers.CQRS.Commands.ItemContainers
         public CreateItemContainerCommand(ItemContainerDto itemContainer, ClaimsPrincipal user)
         {
             ItemContainer = itemContainer;
-            User = user;
         }
 
         public ItemContainerDto ItemContainer { get; }
-        public ClaimsPrincipal User { get; }
     }
 
     public class CreateItemContainerCommandHandler : IRequestHandler<CreateItemContainerCommand, CreateOrUpdateObjectResult>

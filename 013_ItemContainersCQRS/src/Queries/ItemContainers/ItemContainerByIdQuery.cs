@@ -21,18 +21,12 @@ namespace ItemContainers.CQRS.Queries.ItemContainers
         {
             Id = id;
             IncludeViewsData = includeViewsData;
-            User = user;
             Headers = headers;
-            NodeId = nodeId;
-            GetDimensions = getDimensions;
         }
 
         public int Id { get; }
         public bool IncludeViewsData { get; }
-        public ClaimsPrincipal User { get; }
         public IHeaderDictionary Headers { get; }
-        public int? NodeId { get; }
-        public bool GetDimensions { get; }
     }
 
     public class ItemContainerByIdQueryHandler : IRequestHandler<ItemContainerByIdQuery, ItemContainerDto>

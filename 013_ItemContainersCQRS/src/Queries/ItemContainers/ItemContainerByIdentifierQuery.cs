@@ -21,13 +21,11 @@ namespace ItemContainers.CQRS.Queries.ItemContainers
         {
             Identifier = identifier;
             IncludeViewsData = includeViewsData;
-            User = user;
             Headers = headers;
         }
 
         public Guid Identifier { get; }
         public bool IncludeViewsData { get; }
-        public ClaimsPrincipal User { get; }
         public IHeaderDictionary Headers { get; }
     }
 

@@ -21,11 +21,9 @@ namespace ItemContainers.CQRS.Queries.ItemContainers
     {
         public ItemContainersMinimalInfoByUserOrPublicQuery(ClaimsPrincipal user, IHeaderDictionary headers)
         {
-            User = user;
             Headers = headers;
         }
 
-        public ClaimsPrincipal User { get; }
         public IHeaderDictionary Headers { get; }
     }
 

@@ -24,8 +24,7 @@ namespace DatabrowserAPI.INF.Domain.Models
             Ancestor,
             Descendants,
             Specific,
-            Children,
-            Parents
+            Children
         }
 
         public enum ResponseDetailEnumType
