@@ -2,8 +2,8 @@
 // CoreIntegrationService calls (CoreService:Url + the ServiceOperations paths). It is not that
 // service: it answers each operation from a JSON users file (UsersFile setting, default users.json
 // in the content root), read on every request: bearer token -> user id, user name, admin flag,
-// permission names per node id and accessible node ids, plus the node list. An unknown or missing
-// token gives 401, a check that fails gives 403.
+// permission names per node id and accessible node ids. An unknown or missing token gives 401, a
+// check that fails gives 403.
 namespace CoreService
 {
     using System.Text.Json;
@@ -21,17 +21,9 @@ namespace CoreService
         public List<int> Nodes { get; set; } = new();
     }
 
-    public class NodeEntry
-    {
-        public int NodeId { get; set; }
-        public string NodeCode { get; set; } = "";
-        public int? Visible { get; set; }
-    }
-
     public class UsersFile
     {
         public List<UserEntry> Users { get; set; } = new();
-        public List<NodeEntry> Nodes { get; set; } = new();
     }
 
     public static class CoreServiceApp
@@ -58,8 +50,8 @@ namespace CoreService
             bool Holds(UserEntry u, NodeAuthorization a) =>
                 u.IsAdmin || (a.NodeId is int id && u.Permissions.TryGetValue(id, out var names) && names.Contains(a.Authorization));
 
-            // A node is accessible when listed for the user, or for an admin when the node exists.
-            bool Reaches(UserEntry u, UsersFile d, int id) => u.Nodes.Contains(id) || (u.IsAdmin && d.Nodes.Any(n => n.NodeId == id));
+            // Admins reach every node; others the nodes listed for them.
+            bool Reaches(UserEntry u, int id) => u.IsAdmin || u.Nodes.Contains(id);
 
             app.MapGet("/" + ServiceOperations.GetUserId, (HttpRequest r) => Answer(r, (u, d) => Results.Text(u.UserId.ToString())));
             app.MapPost("/" + ServiceOperations.VerifyToken(false), (HttpRequest r, List<NodeAuthorization> list) => Answer(r, (u, d) => Check(list.All(a => Holds(u, a)))));
@@ -67,9 +59,9 @@ namespace CoreService
             app.MapPost("/" + ServiceOperations.VerifyTokenAnyNode, (HttpRequest r, [Microsoft.AspNetCore.Mvc.FromBody] string permission) =>
                 Answer(r, (u, d) => Check(u.IsAdmin || u.Permissions.Values.Any(names => names.Contains(permission)))));
             app.MapPost("/" + ServiceOperations.VerifyTokenFilter, (HttpRequest r, List<NodeAuthorization> list) => Answer(r, (u, d) => Results.Ok(list.Where(a => Holds(u, a)))));
-            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccess(false), (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Check(ids.All(id => Reaches(u, d, id)))));
-            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccess(true), (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Check(ids.Any(id => Reaches(u, d, id)))));
-            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccessFilter, (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Results.Ok(ids.Where(id => Reaches(u, d, id)).ToHashSet())));
+            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccess(false), (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Check(ids.All(id => Reaches(u, id)))));
+            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccess(true), (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Check(ids.Any(id => Reaches(u, id)))));
+            app.MapPost("/" + ServiceOperations.VerifyTokenNodeAccessFilter, (HttpRequest r, List<int> ids) => Answer(r, (u, d) => Results.Ok(ids.Where(id => Reaches(u, id)).ToHashSet())));
             app.MapPost("/" + ServiceOperations.VerifyTokenAdmin, (HttpRequest r) => Answer(r, (u, d) => Check(u.IsAdmin)));
             app.MapGet("/" + ServiceOperations.Users, (HttpRequest r) => Answer(r, (u, d) => Results.Ok(d.Users.Select(x => new
             {
@@ -78,7 +70,6 @@ namespace CoreService
                 Roles = x.IsAdmin ? new List<string> { "Administrator" } : new List<string>(),
                 IsActive = true
             }))));
-            app.MapGet("/" + ServiceOperations.Nodes, (HttpRequest r) => Answer(r, (u, d) => Results.Ok(d.Nodes)));
             return app;
         }
     }

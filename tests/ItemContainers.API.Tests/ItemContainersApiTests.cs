@@ -81,6 +81,10 @@ namespace ItemContainers.API.Tests
             Assert.Equal(new[] { "I2 public", "I2 private" }, await Titles(Admin));
             Assert.Equal(new[] { "I2 public" }, await Titles(Bob));
             Assert.Equal(new[] { "I2 public" }, await Titles(null));
+
+            var owners = (await Get(Bob, "Dashboards")).Json!.Value.EnumerateArray().Select(c => c.GetProperty("owner").GetString()).ToArray();
+            Assert.Contains("alice", owners);
+            Assert.All((await Get(null, "Dashboards")).Json!.Value.EnumerateArray(), c => Assert.False(c.TryGetProperty("owner", out _)));
         }
 
         [Fact]
@@ -108,18 +112,24 @@ namespace ItemContainers.API.Tests
         }
 
         [Fact]
-        public async Task I6_Edit_RenamesAndReplacesPlacementsAndShares()
+        public async Task I6_Edit_RenamesStoresTheSentGridAndReplacesPlacementsAndShares()
         {
-            var id = await CreateId(Alice, Body("""{"en":"I6 Old"}""", ""","configNodes":[{"type":"ConfigNodesDto","nodeId":1}],"sharedOnNodes":[1]"""));
+            var id = await CreateId(Alice, Body("""{"en":"I6 Old"}""", ""","item":[[{"type":"itemRichTextDto","data":{"en":"a"}},{"type":"itemRichTextDto","column":1,"data":{"en":"b"}}]]"""
+                + ""","configNodes":[{"type":"ConfigNodesDto","nodeId":1}],"sharedOnNodes":[1]"""));
+            var stored = (await Get(Alice, $"Dashboards/{id}")).Json!.Value.GetProperty("item")[0];
+            var kept = stored[0].GetProperty("itemId").GetInt32();
             var edit = await _hosts.Api.Client(Alice).PutAsync($"Dashboards/{id}", Json(Body("""{"en":"I6 New"}""",
-                ""","weight":4,"item":[[{"type":"itemRichTextDto","data":{"en":"x"}}]],"sharedOnNodes":[2]""")));
+                $$$""","weight":4,"item":[[{"type":"itemRichTextDto","itemId":{{{kept}}},"data":{"en":"changed"}},"""
+                + """{"type":"itemRichTextDto","column":2,"data":{"en":"c"}}]],"sharedOnNodes":[2]""")));
             Assert.Equal(HttpStatusCode.OK, edit.StatusCode);
             Assert.Equal($"{id}", await edit.Content.ReadAsStringAsync());
 
             var dto = (await Get(Alice, $"Dashboards/{id}")).Json!.Value;
             Assert.Equal("I6 New", dto.GetProperty("title").GetProperty("en").GetString());
             Assert.Equal(4, dto.GetProperty("weight").GetInt32());
-            Assert.Equal("x", dto.GetProperty("item")[0][0].GetProperty("data").GetProperty("en").GetString());
+            var cells = dto.GetProperty("item").EnumerateArray().SelectMany(row => row.EnumerateArray()).ToArray();
+            Assert.Equal(new[] { "a", "c" }, cells.Select(c => c.GetProperty("data").GetProperty("en").GetString()));
+            Assert.Equal(kept, cells[0].GetProperty("itemId").GetInt32());
             Assert.Equal(0, dto.GetProperty("configNodes").GetArrayLength());
             Assert.Equal("[2]", dto.GetProperty("sharedOnNodes").ToString());
         }

@@ -9,6 +9,7 @@ using ItemContainers.Domain.Entities.External;
 using ItemContainers.Domain.Entities.ItemContainers;
 using ItemContainers.Domain.Specifications.ItemContainers;
 using ItemContainers.Domain.Specifications.Rules;
+using ItemContainers.Infrastructure;
 using ItemContainers.Infrastructure.Interfaces.Repositories;
 using MediatR;
 using Microsoft.Extensions.Logging;
@@ -33,6 +34,7 @@ namespace ItemContainers.CQRS.Commands.ItemContainers
         private readonly IRepository<ItemContainer> _repository;
         private readonly IRepository<Node> _nodeRepository;
         private readonly IRepository<Hub> _hubRepository;
+        private readonly ItemContainerDBContext _dbContext;
         private readonly IMapper _mapper;
         private readonly ICoreIntegrationService _coreIntegrationService;
         private readonly IAuthorizationFilterFactory _authorizationFilterFactory;
@@ -40,13 +42,14 @@ namespace ItemContainers.CQRS.Commands.ItemContainers
         private readonly IHtmlSanitizer _sanitizer;
         private readonly ILogger<EditItemContainersCommandHandler> _logger;
 
-        public EditItemContainersCommandHandler(IRepository<ItemContainer> repository, IRepository<Node> nodeRepository, IRepository<Hub> hubRepository,
+        public EditItemContainersCommandHandler(IRepository<ItemContainer> repository, IRepository<Node> nodeRepository, IRepository<Hub> hubRepository, ItemContainerDBContext dbContext,
             IMapper mapper, ICoreIntegrationService coreIntegrationService, IAuthorizationFilterFactory authorizationFilterFactory,
             IRuleSpecification<ItemContainerDto> nameRules, IHtmlSanitizer sanitizer, ILogger<EditItemContainersCommandHandler> logger)
         {
             _repository = repository;
             _nodeRepository = nodeRepository;
             _hubRepository = hubRepository;
+            _dbContext = dbContext;
             _mapper = mapper;
             _coreIntegrationService = coreIntegrationService;
             _authorizationFilterFactory = authorizationFilterFactory;
@@ -112,7 +115,14 @@ namespace ItemContainers.CQRS.Commands.ItemContainers
                     container.Filter.SetLevels(incoming.Filter.FilterLevels.ToList());
                 }
                 container.FilterLevelsSelected = incoming.FilterLevelsSelected;
-                container.SetItem(incoming.Item.Where(i => container.Item.All(o => o.ItemId != i.ItemId)).ToList());
+                // The stored grid becomes the sent one: a stored cell sent back stays as it is, a cell left
+                // out goes with its rich text, and the rest are added. incoming.Item follows the sent cells in order.
+                var sentIds = (dto.Item ?? Array.Empty<ItemDto[]>()).SelectMany(row => row).Select(i => i.ItemId).ToList();
+                var storedIds = container.Item.Select(o => o.ItemId).ToList();
+                var removed = container.Item.Where(o => !sentIds.Contains(o.ItemId)).ToList();
+                _dbContext.RemoveRange(removed.OfType<ItemRichText>().Select(i => i.RichText).Where(t => t != null));
+                _dbContext.RemoveRange(removed);
+                container.SetItem(incoming.Item.Where((i, n) => !storedIds.Contains(sentIds[n])).ToList());
 
                 var sharedIds = dto.SharedOnNodes ?? new HashSet<int>();
                 var oldSharedIds = container.SharedOnNodes.Select(n => n.NodeId).ToList();
