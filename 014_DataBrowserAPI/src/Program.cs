@@ -53,10 +53,20 @@ string StoragePath(IServiceProvider provider, string fileName)
     return Path.Combine(storageDirectory, fileName);
 }
 
-services.AddDbContext<DatabaseContext>((provider, options) => options.UseSqlite(
-    $"Data Source={StoragePath(provider, "DataBrowser.db")}", x => x.MigrationsAssembly("DataBrowser.DB.EFCore.MigrationsSQLite")));
-services.AddDbContext<ArtefactCacheDbContext>((provider, options) => options.UseSqlite(
-    $"Data Source={StoragePath(provider, "ArtefactCache.db")}", x => x.MigrationsAssembly("DataBrowser.DB.EFCore.MigrationsSQLite")));
+// Database: DbType SqlServer puts both contexts on its connection string; else the SQLite files.
+var database = builder.Configuration.GetSection("Database").Get<DatabaseConfig>();
+void UseDatabase(IServiceProvider provider, DbContextOptionsBuilder options, string fileName)
+{
+    if (database?.DbType?.Equals("SqlServer", StringComparison.InvariantCultureIgnoreCase) == true)
+    {
+        options.UseSqlServer(database.ConnectionString, x => x.MigrationsAssembly("DataBrowser.DB.EFCore.MigrationsSqlServer"));
+        return;
+    }
+    options.UseSqlite($"Data Source={StoragePath(provider, fileName)}", x => x.MigrationsAssembly("DataBrowser.DB.EFCore.MigrationsSQLite"));
+}
+
+services.AddDbContext<DatabaseContext>((provider, options) => UseDatabase(provider, options, "DataBrowser.db"));
+services.AddDbContext<ArtefactCacheDbContext>((provider, options) => UseDatabase(provider, options, "ArtefactCache.db"));
 services.AddScoped(typeof(IRepository<>), typeof(GenericRepository<>));
 
 services.AddHttpContextAccessor();

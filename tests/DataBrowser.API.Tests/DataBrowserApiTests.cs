@@ -49,6 +49,20 @@ namespace DataBrowser.API.Tests
         }
 
         [Fact]
+        public void D1_Start_OnSqlServer_MigratesThroughItsConnectionAndWritesNoSqliteFile()
+        {
+            var storage = Directory.CreateTempSubdirectory("databrowser-sqlserver").FullName;
+            using var factory = new WebApplicationFactory<Program>().WithWebHostBuilder(b => b
+                .UseSetting("StorageDirectory", storage)
+                .UseSetting("Database:DbType", "SqlServer")
+                .UseSetting("Database:ConnectionString", "Server=127.0.0.1,1;Database=DataBrowser;Connect Timeout=1;Encrypt=False"));
+
+            Assert.ThrowsAny<Microsoft.Data.SqlClient.SqlException>(() => factory.Server);
+            Assert.Empty(Directory.GetFiles(storage, "*.db"));
+            Directory.Delete(storage, true);
+        }
+
+        [Fact]
         public async Task D2_CatalogCache_WritesACatalogPerActiveNodeAndLanguage()
         {
             (await _client.PostAsync("/Workers/CatalogCache", null)).EnsureSuccessStatusCode();
@@ -133,6 +147,8 @@ namespace DataBrowser.API.Tests
             var byIds = await _client.GetStringAsync("/Nodes/IT1/Geometries?format=wkt&ids=itc");
             Assert.Contains("POINT (8 45)", byIds);
             Assert.DoesNotContain("POINT (15 40)", byIds);
+            Assert.Contains("\"id\":\"ITC0\"", await _client.GetStringAsync("/Nodes/IT1/Geometries?format=wkt&ids=ITC0&year=2022"));
+            Assert.Equal("[]", await _client.GetStringAsync("/Nodes/IT1/Geometries?format=wkt&ids=ITC&year=1990"));
             Assert.Contains("\"exists\":true", await _client.GetStringAsync("/Nodes/IT1/Geometries/All"));
             Assert.Equal("2", await _client.GetStringAsync("/Nodes/IT1/Geometries/Count?geoLevel=1"));
             Assert.Contains("\"sud\":\"ITF\"", await _client.GetStringAsync("/Nodes/IT1/Geometries/Ids?labels=Sud&geoLevel=1"));

@@ -36,9 +36,9 @@ namespace DataBrowser.API.Tests
             Assert.Equal(3, en.Length);
             Assert.Equal("Dataflow,Title,Indicator,Breakdown,Atlas,Theme,Subtheme,Time range,Source", en[0]);
             Assert.Equal(en.Skip(1).OrderBy(row => row.Split(',')[0]), en.Skip(1));
-            Assert.Contains("IT1+DF_POP+1.0,Resident population,Population,\"Area,TIME_PERIOD\",Themes,Society,Population,01/01/2021 - 31/12/2023,", en);
+            Assert.Contains("IT1+DF_POP+1.0,Resident population,Population,\"Area,TIME_PERIOD\",Themes,Society,Population,01/01/2021 - 31/12/2023,Population register", en);
             Assert.Contains("IT1+DF_POP_LINKED+1.0,Resident population (node 2),Population,\"Area,TIME_PERIOD\",,,,01/01/2023 - 31/12/2023,", en);
-            Assert.Contains("IT1+DF_POP+1.0,Popolazione residente,Popolazione,\"Area,TIME_PERIOD\",Temi,Società,Popolazione,01/01/2021 - 31/12/2023,", Export("it1_it.csv"));
+            Assert.Contains("IT1+DF_POP+1.0,Popolazione residente,Popolazione,\"Area,TIME_PERIOD\",Temi,Società,Popolazione,01/01/2021 - 31/12/2023,Anagrafe della popolazione", Export("it1_it.csv"));
             using var workbook = new XSSFWorkbook(Path.Combine(_fixture.StorageDirectory, "Files", "indicators_export", "it1_it.xlsx"));
             var header = workbook.GetSheetAt(0).GetRow(0).GetCell(3);
             Assert.Equal(("Articolazione", "Dimensioni in cui i dati sono articolati"), (header.StringCellValue, header.CellComment.String.String));
@@ -74,8 +74,8 @@ namespace DataBrowser.API.Tests
             Assert.Empty(Directory.GetFiles(Path.Combine(_fixture.StorageDirectory, "Files", "indicators_export"), "nope_*"));
             Assert.Equal(en[0], Export("it4_fr.csv")[0]);
             Assert.Contains("IT1+DF_BAD+1.0,Broken,Broken,,,,,,", en);
-            Assert.Contains("IT1+DF_POP+1.0,Resident population,Population,\"Area,TIME_PERIOD\",Themes,Society,Population,01/01/2021 - 31/12/2021,", en);
-            Assert.Contains("IT1+DF_POP+1.0,Resident population,Households,\"Area,TIME_PERIOD\",Themes,Society,Population,01/03/2022 - 31/03/2022,", en);
+            Assert.Contains("IT1+DF_POP+1.0,Resident population,Population,\"Area,TIME_PERIOD\",Themes,Society,Population,01/01/2021 - 31/12/2021,Population register", en);
+            Assert.Contains("IT1+DF_POP+1.0,Resident population,Households,\"Area,TIME_PERIOD\",Themes,Society,Population,01/03/2022 - 31/03/2022,Population register", en);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace DataBrowser.AC.Catalog
 
         private static DatasetModelView GetDataset(Dataflow dataflow, string lang)
         {
-            return new DatasetModelView { Identifier = dataflow.Id, Title = dataflow.Names?.GetTranslateItem(lang) };
+            return new DatasetModelView { Identifier = dataflow.Id, Title = dataflow.Names?.GetTranslateItem(lang), Source = dataflow.Sources?.GetTranslateItem(lang) };
         }
     }
 }

@@ -14,6 +14,7 @@ namespace DatabrowserAPI.INF.Domain.Models
     {
         public string Id { get; set; }
         public Dictionary<string, string> Names { get; set; }
+        public Dictionary<string, string> Sources { get; set; }
         public ArtefactRef DataStructureRef { get; set; }
         public Dictionary<string, string> CriteriaSelectionMode { get; set; }
         public DataflowType DataflowType { get; set; }
