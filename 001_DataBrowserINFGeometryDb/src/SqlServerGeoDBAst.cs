@@ -28,8 +28,8 @@ namespace DataBrowser.INF.GeometryDb
         }
 
         /// <summary>
-        /// Returns null instead of throwing when creation fails; callers must check. The schema is
-        /// joined straight onto the name, so a non-empty schema needs its own trailing dot.
+        /// A failed creation is logged and thrown to the caller. The schema is joined straight onto
+        /// the name, so a non-empty schema needs its own trailing dot.
         /// </summary>
         private async Task<string> CreateIdsTempTable(bool idIsNumeric, string schema)
         {
@@ -68,7 +68,7 @@ namespace DataBrowser.INF.GeometryDb
             catch (Exception e)
             {
                 _logger.LogError("Error in CreateIdsTempTable: {e}", e);
-                tableName = null;
+                throw;
             }
 
             return tableName;
@@ -116,21 +116,21 @@ namespace DataBrowser.INF.GeometryDb
 
             try
             {
+                // The ids are read before the table is created, so an id that is not a number
+                // leaves no table behind.
+                var newTable = CreateIdsDataTable(idIsNumeric, queryItems);
+
                 //create a temp table with all Ids
                 var newTableName = await CreateIdsTempTable(idIsNumeric, schema);
-                // A null name means the table could not be created; an empty result is returned
-                // instead of an exception.
                 if (string.IsNullOrWhiteSpace(newTableName))
                 {
                     return sqlServerBulkData;
                 }
-
-                var newTable = CreateIdsDataTable(idIsNumeric, queryItems);
                 
                 //Bulk transfert
                 var tabCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.CheckConstraints, transaction)
                 {
-                    DestinationTableName = newTableName
+                    DestinationTableName = schema + newTableName
                 };
                 
                 tabCopy.ColumnMappings.Add("ID", "ID");
@@ -143,8 +143,10 @@ namespace DataBrowser.INF.GeometryDb
             }
             catch (Exception e)
             {
-                // Failures are logged and swallowed, so a partly filled result can come back.
+                // Failures are logged and passed on, so the caller never takes them for an empty
+                // list.
                 _logger.LogError("Error during temp table creation: {e}", e);
+                throw;
             }
 
             return sqlServerBulkData;

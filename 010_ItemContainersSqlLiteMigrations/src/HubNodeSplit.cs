@@ -140,11 +140,13 @@ namespace ItemContainers.SqlLite.Migrations
 
             // Each copied row keeps its Id, so the menu rows copied next can reuse their
             // ConfigNodeFk value unchanged as ConfigHubFk. A row counts as a hub entry when Hub =
-            // 1 or when NodeId is null; both cases go to the single hub with HubId 1.
+            // 1 or when NodeId is null; both cases go to the single hub with HubId 1. A container
+            // is placed on a hub once, so where it has several such rows the lowest Id is copied.
             migrationBuilder.Sql(@"INSERT INTO ["+ PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + 
                 "ConfigHubs] (Id, ItemContainerFk, HubFk, IsHomePage, Position) " +
                 "SELECT Id, ItemContainerFk, 1 AS HubFk, IsHomePage, Position FROM ["+
-                PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL");
+                PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE (Hub = 1 OR NodeId IS NULL) AND Id IN (SELECT MIN(Id) FROM [" +
+                PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL GROUP BY ItemContainerFk)");
 
             // This copy must run before the delete below. ConfigNodeMenus cascades on delete from
             // ConfigNodes, so deleting the hub rows first would remove their menus before they
@@ -157,10 +159,10 @@ namespace ItemContainers.SqlLite.Migrations
                 PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + 
                 "ConfigNodeMenus] AS cnm INNER JOIN [" + 
                 PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + 
-                "ConfigNodes] AS cn ON cn.Id = cnm.ConfigNodeFk AND (Hub = 1 OR NodeId IS NULL)");
+                "ConfigHubs] AS ch ON ch.Id = cnm.ConfigNodeFk");
             
 
-            // This removes every row that was just copied, using the same predicate as the copy.
+            // This removes every hub row, using the predicate of the copy without its lowest-Id pick.
             // After this step no ConfigNodes row has a null NodeId, which the NOT NULL change
             // further down relies on.
             migrationBuilder.Sql("DELETE FROM [" + PrefixedSqlLiteMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL");

@@ -122,24 +122,23 @@ namespace ItemContainers.SqlServer.Migrations
             // FK_ConfigHubs_Hubs_HubFk.
             migrationBuilder.Sql("INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "Hubs] (HubId) VALUES (1)");
             // Every ConfigNodes row with Hub = 1 or no NodeId becomes a ConfigHubs row under hub 1
-            // with the same Id. IDENTITY_INSERT lets the old Ids be kept, so the menu rows copied
-            // next can reuse their ConfigNodeFk values as ConfigHubFk unchanged. The INSERT and
+            // with the same Id, the lowest Id only where a container has several, as a container
+            // is placed on a hub once. IDENTITY_INSERT lets the old Ids be kept, so the menu rows
+            // copied next can reuse their ConfigNodeFk values as ConfigHubFk unchanged. The INSERT and
             // both SET statements run as one batch, so IDENTITY_INSERT never stays on for later
             // statements.
-            migrationBuilder.Sql("SET IDENTITY_INSERT [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] ON; INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] (Id, ItemContainerFk, HubFk, IsHomePage, Position) SELECT Id, ItemContainerFk, 1 AS HubFk, IsHomePage, Position FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL; SET IDENTITY_INSERT [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] OFF;");
-            // Menus are copied only for the node rows just moved, using the same predicate as the
-            // ConfigHubs copy. This must run before the DELETE below, which would otherwise remove
-            // their source rows.
-            migrationBuilder.Sql("INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubMenus] (ConfigHubFk, MenuId, LabelFK, [Order]) SELECT cnm.[ConfigNodeFk] AS ConfigHubFk, cnm.[MenuId], cnm.[LabelFK], cnm.[Order] FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodeMenus] AS cnm INNER JOIN [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] AS cn ON cn.Id = cnm.ConfigNodeFk AND (Hub = 1 OR NodeId IS NULL)");
-            // After the copy, the moved rows leave ConfigNodes. Their menus are not deleted here,
-            // so the ConfigNodeMenus foreign key recreated above must allow this DELETE, or the
-            // statement fails.
+            migrationBuilder.Sql("SET IDENTITY_INSERT [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] ON; INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] (Id, ItemContainerFk, HubFk, IsHomePage, Position) SELECT Id, ItemContainerFk, 1 AS HubFk, IsHomePage, Position FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE (Hub = 1 OR NodeId IS NULL) AND Id IN (SELECT MIN(Id) FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL GROUP BY ItemContainerFk); SET IDENTITY_INSERT [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] OFF;");
+            // Menus are copied only for the node rows just copied to ConfigHubs. This must run
+            // before the DELETE below, which would otherwise remove their source rows.
+            migrationBuilder.Sql("INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubMenus] (ConfigHubFk, MenuId, LabelFK, [Order]) SELECT cnm.[ConfigNodeFk] AS ConfigHubFk, cnm.[MenuId], cnm.[LabelFK], cnm.[Order] FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodeMenus] AS cnm INNER JOIN [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigHubs] AS ch ON ch.Id = cnm.ConfigNodeFk");
+            // After the copy, the moved rows leave ConfigNodes. Their menus go first, as the
+            // ConfigNodeMenus foreign key recreated above does not cascade.
+            migrationBuilder.Sql("DELETE FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodeMenus] WHERE ConfigNodeFk IN (SELECT Id FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL)");
             migrationBuilder.Sql("DELETE FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] WHERE Hub = 1 OR NodeId IS NULL");
             // Every NodeId still used in ConfigNodes gets a Nodes row, because the foreign key
-            // added at the end fails to create if any value has no match. The query does not
-            // remove duplicate values, so two ConfigNodes rows sharing a missing NodeId would
-            // insert it twice and break the Nodes primary key.
-            migrationBuilder.Sql("INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "Nodes] (NodeId) SELECT cn.NodeId FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] AS cn LEFT JOIN [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "Nodes] AS n ON n.NodeId = cn.NodeId WHERE n.NodeId IS NULL");
+            // added at the end fails to create if any value has no match. DISTINCT inserts a
+            // missing NodeId shared by several ConfigNodes rows once.
+            migrationBuilder.Sql("INSERT INTO [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "Nodes] (NodeId) SELECT DISTINCT cn.NodeId FROM [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "ConfigNodes] AS cn LEFT JOIN [" + Databrowser.API.EFCoreCommon.PrefixedSqlServerMigrationsGenerator.REPLACEWITHPREFIX + "Nodes] AS n ON n.NodeId = cn.NodeId WHERE n.NodeId IS NULL");
 
 
             migrationBuilder.DropColumn(

@@ -46,6 +46,15 @@ namespace DataBrowser.API.Tests
             Assert.EndsWith("/index.html", response.Headers.Location!.ToString());
             Assert.True(File.Exists(Path.Combine(_fixture.StorageDirectory, "DataBrowser.db")));
             Assert.True(File.Exists(Path.Combine(_fixture.StorageDirectory, "ArtefactCache.db")));
+
+            // Hosted under a path base, the base root is redirected too.
+            var underBase = new Microsoft.AspNetCore.Http.DefaultHttpContext();
+            underBase.Request.Scheme = "http";
+            underBase.Request.Host = new Microsoft.AspNetCore.Http.HostString("host");
+            underBase.Request.PathBase = "/app";
+            underBase.Request.Path = "/";
+            new DataBrowser.AC.Middleware.RedirectIndexRequests("index.html").ApplyRule(new Microsoft.AspNetCore.Rewrite.RewriteContext { HttpContext = underBase });
+            Assert.Equal("http://host/app/index.html", underBase.Response.Headers.Location.ToString());
         }
 
         [Fact]

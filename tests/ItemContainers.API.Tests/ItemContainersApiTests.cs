@@ -3,6 +3,7 @@ namespace ItemContainers.API.Tests
     using System.Net;
     using System.Text.Json;
     using Microsoft.Data.Sqlite;
+    using Microsoft.Extensions.DependencyInjection;
     using Xunit;
     using static ApiHost;
 
@@ -61,6 +62,12 @@ namespace ItemContainers.API.Tests
             var command = db.CreateCommand();
             command.CommandText = "SELECT count(*) FROM sqlite_master WHERE name = 'Dashboards_ItemContainers'";
             Assert.Equal(1L, command.ExecuteScalar());
+            using (var scope = prefixed.Factory.Services.CreateScope())
+            {
+                // The plain connection opens the file the context migrated.
+                var connection = scope.ServiceProvider.GetRequiredService<System.Data.IDbConnection>();
+                Assert.Equal(Path.Combine(prefixed.Folder, "items.db"), new SqliteConnectionStringBuilder(connection.ConnectionString).DataSource);
+            }
             Assert.Equal(HttpStatusCode.OK, (await prefixed.Client(null).GetAsync("swagger/swagger/swagger.json")).StatusCode);
 
             // Only the dashboard filter is registered for this prefix.

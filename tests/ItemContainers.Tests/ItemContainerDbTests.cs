@@ -6,8 +6,10 @@ namespace ItemContainers.Tests
     using Databrowser.API.INF.Domain.Models.Dto.ViewTemplate;
     using global::ItemContainers.Domain;
     using global::ItemContainers.Domain.Dtos;
+    using global::ItemContainers.Domain.Entities.Filters;
     using global::ItemContainers.Domain.Entities.ItemContainers;
     using global::ItemContainers.Domain.Enumerations;
+    using global::ItemContainers.Domain.Specifications.Filter;
     using global::ItemContainers.Domain.Specifications.ItemContainers;
     using global::ItemContainers.Infrastructure;
     using global::ItemContainers.Infrastructure.Infrastructure;
@@ -122,6 +124,46 @@ namespace ItemContainers.Tests
                 }
             }
             File.Delete(file);
+        }
+
+        // A database made before hubs: a container placed twice with no node, once with a menu.
+        [Fact]
+        public async Task SqliteChain_UpgradesAContainerPlacedTwiceWithNoNode_ToOneHubPlacement()
+        {
+            var file = Path.Combine(Path.GetTempPath(), $"ic-{Guid.NewGuid():N}.db");
+            using (var context = CreateContext(false, $"Data Source={file};Pooling=false", null))
+            {
+                var migrator = context.GetService<IMigrator>();
+                await migrator.MigrateAsync("20240125092205_MaintainabilityFixMigrationEnd");
+                await context.Database.ExecuteSqlRawAsync(
+                    "INSERT INTO ItemContainers (ItemContainerId, CreationTime, Identifier, IsPrivate, Type, Weight) VALUES (1, '2024-01-01', '00000000-0000-0000-0000-000000000001', 0, 0, 0);" +
+                    "INSERT INTO ConfigNodes (Id, ItemContainerId, Hub, IsHomePage, NodeId, Position) VALUES (1, 1, 1, 0, NULL, 0), (2, 1, 0, 0, NULL, 1), (3, 1, 0, 0, 5, 0);" +
+                    "INSERT INTO ConfigNodeMenus (ConfigNodeId, MenuId, [Order]) VALUES (1, 'm', 1), (2, 'n', 1);");
+                await migrator.MigrateAsync();
+
+                Assert.Equal(new[] { "1/1" }, await context.Database.SqlQueryRaw<string>("SELECT Id || '/' || HubFk AS Value FROM ConfigHubs").ToListAsync());
+                Assert.Equal(new[] { "1/m" }, await context.Database.SqlQueryRaw<string>("SELECT ConfigHubFk || '/' || MenuId AS Value FROM ConfigHubMenus").ToListAsync());
+                Assert.Equal(new[] { 5 }, await context.Database.SqlQueryRaw<int>("SELECT NodeId AS Value FROM ConfigNodes").ToListAsync());
+            }
+            File.Delete(file);
+        }
+
+        // The filter of a container: a level with no incoming values keeps its own, and a level
+        // with no label leaves the name rule satisfied.
+        [Fact]
+        public async Task Filter_LevelWithoutIncomingValuesOrLabel()
+        {
+            var filter = new Filter();
+            filter.SetLevels(new List<FilterLevels> { new FilterLevels { Level = 1 } });
+            filter.SetValues(new List<FilterLevels> { new FilterLevels { Level = 2 } });
+            Assert.Empty(Assert.Single(filter.FilterLevels).FiltersValues);
+
+            var result = await new FiltersNameRulesSpecifications().IsSatisfiedAsync(new FilterDto
+            {
+                Name = new Dictionary<string, string> { ["en"] = "Area" },
+                Levels = new List<FilterLevelDto> { new FilterLevelDto { Level = 1 } },
+            });
+            Assert.True(result.IsSatisfied);
         }
 
         private static ItemContainerDto NewContainer(ItemContainerType type, int nodeId) => new ItemContainerDto

@@ -151,9 +151,12 @@ namespace DataBrowser.INF.GeometryDb.Factory
                     }
 
                     // A SQL Server database that cannot be reached yields null before any
-                    // migration is attempted.
+                    // migration is attempted, and the context is disposed.
                     if (!await context.Database.CanConnectAsync())
+                    {
+                        await context.DisposeAsync();
                         return null;
+                    }
                 }
 
                 if (context is not null)
@@ -167,9 +170,12 @@ namespace DataBrowser.INF.GeometryDb.Factory
                     }
 
                     // The context is checked again after migrating, so callers receive either a
-                    // reachable context or null.
+                    // reachable context or null; an unreachable one is disposed.
                     if (!await context.Database.CanConnectAsync())
+                    {
+                        await context.DisposeAsync();
                         return null;
+                    }
 
                     // Contexts the caller does not dispose are tracked here and disposed together
                     // with this factory.

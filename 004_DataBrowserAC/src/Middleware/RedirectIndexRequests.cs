@@ -22,9 +22,9 @@ public class RedirectIndexRequests : IRule
         }
 
         var request = context.HttpContext.Request;
-        // Only a request for exactly PathBase plus "/" is redirected, compared ignoring case. All
-        // other paths pass through untouched.
-        if (request.Path.Value.Equals(request.PathBase.Value + "/", StringComparison.OrdinalIgnoreCase))
+        // Only a request for exactly PathBase plus "/" is redirected. Path holds what follows
+        // PathBase, so it is "/" there. All other paths pass through untouched.
+        if (request.Path.Value.Equals("/", StringComparison.OrdinalIgnoreCase))
         {
             var response = context.HttpContext.Response;
             // 307 keeps the original method and body. EndResponse skips the remaining rules and

@@ -59,12 +59,12 @@ namespace DataBrowser.AC.Workers
             _logger.LogDebug("START RefreshCatalogAsync");
             var nodes = await _repositoryNodes.ListAllAsync().ConfigureAwait(true);
             var hub = await _repositoryHub.GetByIdAsync(1).ConfigureAwait(true);
-            // The "it"/"en" default applies only when hub 1 is missing. If the hub exists, its
-            // SupportedLanguages list replaces the default, even when that list is null.
+            // The "it"/"en" default applies when hub 1 is missing or its conversion gives no list.
+            // Otherwise its SupportedLanguages list replaces the default.
             List<string>? langs = new() { "it", "en"};
             if(hub is not null)
             {
-                langs = hub.ConvertToHubDto(_mapper)?.SupportedLanguages;
+                langs = hub.ConvertToHubDto(_mapper)?.SupportedLanguages ?? langs;
             }
             await RefreshCatalogDataAsync(nodes, langs).ConfigureAwait(true);
             _logger.LogDebug("END RefreshCatalogAsync"); 

@@ -145,12 +145,12 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
 
         //get supporteds languages
         var hub = await _repositoryHub.GetByIdAsync(1).ConfigureAwait(true);
-        // These two languages are used only when hub 1 is not found. When the hub exists, its
-        // supported languages replace them.
+        // These two languages are used when hub 1 is not found or its conversion gives no list.
+        // Otherwise its supported languages replace them.
         List<string> langs = new() { "it", "en" };
         if (hub != null)
         {
-            langs = hub.ConvertToHubDto(_mapper)?.SupportedLanguages;
+            langs = hub.ConvertToHubDto(_mapper)?.SupportedLanguages ?? langs;
         }
 
 

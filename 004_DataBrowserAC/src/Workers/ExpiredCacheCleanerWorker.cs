@@ -37,13 +37,12 @@ namespace DataBrowser.AC.Workers
         }
         public async Task ClearExpiredDataCache(CancellationToken cancellationToken = default)
         {
-            // When a job is already running, this call is dropped rather than queued.
-            if (State.numberOfActiveJobs < State.maxNumberOfActiveJobs)
+            // When a job is already running, this call is dropped rather than queued. The check
+            // and the increment are one step, so two calls cannot both pass it. The decrement in
+            // finally, or in the else branch, always balances it.
+            if (Interlocked.Increment(ref State.numberOfActiveJobs) <= State.maxNumberOfActiveJobs)
             {
                 _logger.LogInformation("ExpiredCacheCleanerWorker Service running.");
-                // The increment comes before the try so the decrement in finally always balances
-                // it, even when cancellation throws.
-                Interlocked.Increment(ref State.numberOfActiveJobs);
                try
                 {
                     // Cancellation is checked only before the work starts. The exception thrown
@@ -68,6 +67,7 @@ namespace DataBrowser.AC.Workers
             }
             else
             {
+                Interlocked.Decrement(ref State.numberOfActiveJobs);
                 _logger.LogDebug("Job ExpiredCacheCleanerWorker skipped since max number of active processes reached.");
             }
 

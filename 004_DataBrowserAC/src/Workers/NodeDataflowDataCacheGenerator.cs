@@ -75,11 +75,11 @@ namespace DataBrowser.AC.Workers
             this._logger.LogDebug($"Start to refresh all dataflow data cache for nodeId:{this._requestContext.NodeId}");
             var hub = await this._repositoryHub.GetByIdAsync(1).ConfigureAwait(true);
             // Used when no hub with id 1 exists. When the hub exists, its supported languages
-            // replace this list, and a null result from the conversion leaves langs null.
+            // replace this list; a null list from the conversion keeps it.
             var langs = new List<string> { "it", "en" };
             if (hub != null)
             {
-                langs = hub.ConvertToHubDto(this._mapper)?.SupportedLanguages;
+                langs = hub.ConvertToHubDto(this._mapper)?.SupportedLanguages ?? langs;
             }
 
             var node = await this._repositoryNode.GetByIdAsync(this._requestContext.NodeId).ConfigureAwait(true);

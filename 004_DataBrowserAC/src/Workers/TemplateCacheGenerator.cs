@@ -93,11 +93,11 @@ namespace DataBrowser.AC.Workers
             this._logger.LogDebug("START RefreshAllTemplateAsync");
             var viewTemplates = await this._repositoryViewTemplate.ListAllAsync().ConfigureAwait(true);
             var hub = await this._repositoryHub.GetByIdAsync(1).ConfigureAwait(true);
-            // A null SupportedLanguages from the conversion replaces this list with null.
+            // A null SupportedLanguages from the conversion keeps this list.
             var langs = new List<string> { "it", "en" };
             if (hub != null)
             {
-                langs = hub.ConvertToHubDto(this._mapper)?.SupportedLanguages;
+                langs = hub.ConvertToHubDto(this._mapper)?.SupportedLanguages ?? langs;
             }
 
             await this.RefreshTemplateDataAsync(viewTemplates, langs).ConfigureAwait(true);

@@ -58,7 +58,8 @@ public static class IServiceCollectionExtensions
             }
 
 
-            services.AddTransient<IDbConnection>(sp => ConnectionFactory.CreateDbConnection(databaseConfig));
+            // The connection opens the same file as the context below.
+            services.AddTransient<IDbConnection>(sp => ConnectionFactory.CreateDbConnection(new DatabaseConfig { DbType = databaseConfig.DbType, ConnectionString = stringBuilder.ConnectionString }));
 
             services.AddDbContext<ICContext>(options =>
             {

@@ -39,7 +39,7 @@ namespace ItemContainers.API.Controllers.Utils
             ContentResult result = new ContentResult
             {
                 ContentType =  "application/json" ,
-                Content =  JsonConvert.SerializeObject(new ValidationResultDto<bool,IEnumerable<(ItemContainerType type,int id,string entityName)>>(false,
+                Content =  JsonConvert.SerializeObject(new ValidationResultDto<bool,IEnumerable<(ItemContainerType type,int id,string entityName)>>(valid,
                     itemcontainers.Select(i=> (i.Type,i.Id,"ItemContainerRel"))))  ,
                 StatusCode = valid ? (int)HttpStatusCode.OK : (int)HttpStatusCode.Conflict
             };

@@ -218,8 +218,8 @@ public static class ExternalServiceCollectionExtentions
     {
 
         // An async scope is used because the context is scoped and cannot be resolved from the
-        // root provider.
-        await using var scope = app.Services.CreateAsyncScope();
+        // root provider. It is not disposed here, so the returned context stays usable.
+        var scope = app.Services.CreateAsyncScope();
         var sp = scope.ServiceProvider;
         var dbContext = sp.GetService<ItemContainerDBContext>();
 

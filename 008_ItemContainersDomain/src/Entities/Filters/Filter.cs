@@ -69,13 +69,14 @@ namespace ItemContainers.Domain.Entities.Filters
 
         /// <summary>
         /// For each level already held, takes the values of the incoming level with the same Level
-        /// number and appends them. Incoming levels with no match are ignored.
+        /// number and appends them. Incoming levels with no match are ignored, and a level held
+        /// with no incoming match keeps its values.
         /// </summary>
         public void SetValues(List<FilterLevels> filterLevels)
         {
             foreach (var filterLevel in _filterLevels)
             {
-                var values = filterLevels.FirstOrDefault(o => o.Level == filterLevel.Level).FiltersValues.ToList();
+                var values = filterLevels.FirstOrDefault(o => o.Level == filterLevel.Level)?.FiltersValues.ToList() ?? new List<FiltersValues>();
                 filterLevel.SetValues(values);
             }
         }

@@ -41,12 +41,12 @@ namespace ItemContainers.Domain.Helpers.Utils
                 return isAdmin;
             }
 
-            // Two identical Administrator role claims make SingleOrDefault throw.
+            // The first Administrator role claim is enough; the role may be carried more than once.
             var isAdminValue = user.Claims
                 .Where(c => c.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role" &&
                             c.Value == "Administrator")
                 .Select(c => c.Value)
-                .SingleOrDefault();
+                .FirstOrDefault();
 
             if (isAdminValue != null)
             {

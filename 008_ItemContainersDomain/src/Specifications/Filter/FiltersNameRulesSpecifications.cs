@@ -35,7 +35,7 @@ namespace ItemContainers.Domain.Specifications.Filter
 
             var levelValues = dto.Levels.SelectMany(o => o.Label?
                 .Where(t => !string.IsNullOrWhiteSpace(t.Value))
-                .ToDictionary(k => k.Key, i => i.Value));
+                .ToDictionary(k => k.Key, i => i.Value) ?? new Dictionary<string, string>());
 
             if(levelValues is not null &&  levelValues.Any()) { }
 
