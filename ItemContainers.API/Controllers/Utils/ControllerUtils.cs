@@ -20,15 +20,14 @@ namespace ItemContainers.API.Controllers.Utils
         /// <summary>
         /// True gives 200 with the text "True"; false gives 500 with the given message as text.
         /// </summary>
-        public static ContentResult CreateNoContentErrorContentResult(bool oK, string errrorMessage)
+        public static ContentResult CreateNoContentErrorContentResult(bool ok, string errorMessage)
         {
-            ContentResult result = new ContentResult
+            return new ContentResult
             {
-                ContentType = oK ? "application/json" : "application/text",
-                Content = oK ? $"{oK}" : errrorMessage,
-                StatusCode = oK ? (int)HttpStatusCode.OK : (int)HttpStatusCode.InternalServerError
+                ContentType = ok ? "application/json" : "application/text",
+                Content = ok ? $"{ok}" : errorMessage,
+                StatusCode = ok ? (int)HttpStatusCode.OK : (int)HttpStatusCode.InternalServerError
             };
-            return result;
         }
         public static ContentResult CreatValidationErrorContentResult( List<ItemContainerDto> itemcontainers)
         {
@@ -36,26 +35,24 @@ namespace ItemContainers.API.Controllers.Utils
             // An empty list means valid, giving 200; any entries give 409. Each entry becomes a
             // type, id and fixed entity name tuple.
             bool valid = itemcontainers.Count == 0;
-            ContentResult result = new ContentResult
+            return new ContentResult
             {
                 ContentType =  "application/json" ,
                 Content =  JsonConvert.SerializeObject(new ValidationResultDto<bool,IEnumerable<(ItemContainerType type,int id,string entityName)>>(valid,
                     itemcontainers.Select(i=> (i.Type,i.Id,"ItemContainerRel"))))  ,
                 StatusCode = valid ? (int)HttpStatusCode.OK : (int)HttpStatusCode.Conflict
             };
-            return result;
         }
         /// <summary>
         /// Serialises with the project's own extension; the body is always JSON with status 200.
         /// </summary>
         public static ContentResult CreateOkContentResult(object result) {
-            ContentResult result_content = new ContentResult
+            return new ContentResult
             {
                 ContentType = "application/json",
                 Content = result.SerializeObject(true),
                 StatusCode = (int)HttpStatusCode.OK
             };
-            return result_content;
         }
 
         /// <summary>
@@ -63,13 +60,12 @@ namespace ItemContainers.API.Controllers.Utils
         /// </summary>
         public static ContentResult CreateOkErrorContentResult(object? result,string msg)
         {
-            ContentResult result_content =  new ContentResult
+            return new ContentResult
             {
                 ContentType = result!=null? "application/json" : "application/text",
                 Content = result != null? result.SerializeObject(true) : msg,
                 StatusCode = result!=null ? (int)HttpStatusCode.OK : (int)HttpStatusCode.InternalServerError
             };
-            return result_content;
         }
 
         /// <summary>
@@ -87,13 +83,12 @@ namespace ItemContainers.API.Controllers.Utils
                 logger.LogError(msg);
             }
            
-            ContentResult result_content = new ContentResult
+            return new ContentResult
             {
                 ContentType = "application/json" ,
                 Content =  JsonConvert.SerializeObject(new BaseResponseModelView<string>(msg)),  
                 StatusCode = (int)statusCode 
             };
-            return result_content;
         }
 
         /// <summary>
@@ -111,13 +106,12 @@ namespace ItemContainers.API.Controllers.Utils
                 logger.LogError(msg);
             }
 
-            ContentResult result_content = new ContentResult
+            return new ContentResult
             {
                 ContentType = "application/text",
                 Content = msg,
                 StatusCode = (int)HttpStatusCode.NotFound
             };
-            return result_content;
         }
     }
 
