@@ -41,14 +41,14 @@ namespace ItemContainers.API.Controllers
             _logger.LogDebug("START GetItemContainers");
             // The query is built from the caller's identity and request headers, so the list
             // depends on who asks; an error result is returned as a bare status code with no body.
-            ResultWithStatusCode<List<ItemContainersMinimalInfoDto>> result_dto = await QueryAsync<ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>>(
+            ResultWithStatusCode<List<ItemContainersMinimalInfoDto>> result = await QueryAsync<ResultWithStatusCode<List<ItemContainersMinimalInfoDto>>>(
                 new ItemContainersMinimalInfoByUserOrPublicQuery(HttpContext.User, Request.Headers)).ConfigureAwait(true);
-            if (result_dto.IsError)
+            if (result.IsError)
             {
-                return StatusCode((int)result_dto.StatusCode);
+                return StatusCode((int)result.StatusCode);
             }
 
-            return ControllerUtils.CreateOkContentResult(result_dto.Value);
+            return ControllerUtils.CreateOkContentResult(result.Value);
         }
 
         [HttpPost("", Name = "Create[controller]")]
@@ -100,15 +100,15 @@ namespace ItemContainers.API.Controllers
         public virtual async Task<ActionResult> GetItemContainer(int id, bool includeViewsData = true, [FromQuery] int? nodeId = null, [FromQuery] bool? getDimensions = false)
         {
             _logger.LogDebug("START GetItemContainer");
-            ItemContainerDto? dto_dto = await QueryAsync<ItemContainerDto?>(
+            ItemContainerDto? dto = await QueryAsync<ItemContainerDto?>(
                 new ItemContainerByIdQuery(id,includeViewsData, HttpContext.User, Request.Headers, nodeId: nodeId, getDimensions: getDimensions!.Value)).ConfigureAwait(true);
-            if (dto_dto == null)
+            if (dto == null)
             {
                 return ControllerUtils.CreateError404ContentResult($"ItemContainer {id} not found", _logger);
             }
 
-            // dto_dto is never null at this point, so this always yields 200 with JSON.
-            return ControllerUtils.CreateOkErrorContentResult(dto_dto,"");
+            // dto is never null at this point, so this always yields 200 with JSON.
+            return ControllerUtils.CreateOkErrorContentResult(dto,"");
         }
 
         /// <summary>
@@ -117,14 +117,14 @@ namespace ItemContainers.API.Controllers
         protected virtual async Task<ActionResult> GetIdentifier(Guid identifier)
         {
             _logger.LogDebug("START GetItemContainer");
-            ItemContainerDto? dto_dto = await QueryAsync<ItemContainerDto?>(
+            ItemContainerDto? dto = await QueryAsync<ItemContainerDto?>(
                 new ItemContainerByIdentifierQuery(identifier,true, HttpContext.User, Request.Headers)).ConfigureAwait(true);
-            if (dto_dto == null)
+            if (dto == null)
             {
                 return ControllerUtils.CreateError404ContentResult($"ItemContainer {identifier} not found", _logger);
             }
 
-            return ControllerUtils.CreateOkErrorContentResult(dto_dto,"");
+            return ControllerUtils.CreateOkErrorContentResult(dto,"");
         }
 
         [HttpPut("{id}", Name = "Edit[controller]")]
@@ -151,21 +151,21 @@ namespace ItemContainers.API.Controllers
             // command.
             EditItemContainersCommand command = new EditItemContainersCommand(itemContainerRequest.ConvertToDto());
             CreateOrUpdateObjectResult result = await CommandAsync<CreateOrUpdateObjectResult>(command).ConfigureAwait(true);
-            ContentResult result_content = new ContentResult();
+            ContentResult contentResult = new ContentResult();
             if (!result.HasErrors)
             {
-                result_content.ContentType = "application/text";
+                contentResult.ContentType = "application/text";
                 // The reply echoes the result's Id as text with status 200, not the identifier
                 // string used on create.
-                result_content.Content = $"{result.Id}";
-                result_content.StatusCode = (int)HttpStatusCode.OK;
+                contentResult.Content = $"{result.Id}";
+                contentResult.StatusCode = (int)HttpStatusCode.OK;
             }
             else
             {
-                result_content = result.MakeCreationErrorContentResult();
+                contentResult = result.MakeCreationErrorContentResult();
             }
 
-            return result_content;
+            return contentResult;
         } 
         
         [HttpDelete("{id}", Name = "Delete[controller]")]
