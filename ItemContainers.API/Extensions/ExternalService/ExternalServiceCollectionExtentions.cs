@@ -54,12 +54,11 @@ public static class ExternalServiceCollectionExtentions
     /// </summary>
     public static void AddAllGenericTypes(this IServiceCollection services, Type t, Assembly[] assemblies, bool additionalRegisterTypesByThemself = false, ServiceLifetime lifetime = ServiceLifetime.Transient)
     {
-        var genericType = t;
         // Matching is on the generic definition, so any closed form of t counts. The service
         // itself is registered as the open type t.
         var typesFromAssemblies = assemblies.SelectMany(a =>
             a.DefinedTypes.Where(
-                x => x.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == genericType)));
+                x => x.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == t)));
         foreach (var type in typesFromAssemblies)
         {
             services.Add(new ServiceDescriptor(t, type, lifetime));
@@ -82,7 +81,7 @@ public static class ExternalServiceCollectionExtentions
             });
     }
 
-    public static void AddcontextConfiguration(this IServiceCollection services, string contextRootPath, string prefix, string assemblyName)
+    public static void AddcontextConfiguration(this IServiceCollection services, string contentRootPath, string prefix, string assemblyName)
     {
         // This reads only appsettings.json from the working directory, not the host configuration,
         // so environment variables and environment-specific files are ignored here. A missing file
@@ -97,8 +96,8 @@ public static class ExternalServiceCollectionExtentions
         if (string.IsNullOrWhiteSpace(storageDirectory))
         {
             // When no StorageDirectory is set, a relative SQLite path resolves under
-            // contextRootPath.
-            storageDirectory = contextRootPath;
+            // contentRootPath.
+            storageDirectory = contentRootPath;
         }
 
         services.AddCustomDbContext<ItemContainerDBContext>(configuration, storageDirectory, prefix);
