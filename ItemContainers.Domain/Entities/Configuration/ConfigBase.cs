@@ -31,7 +31,7 @@ public abstract class ConfigBase
 
     public abstract void AddOrUpdateConfigMenus(IEnumerable<ConfigMenuBase> configMenus);
 
-    public abstract void SetConfigMenus(IEnumerable<ConfigMenuBase> configNodeMenus);
+    public abstract void SetConfigMenus(IEnumerable<ConfigMenuBase> configMenus);
 }
 
 /// <summary>
@@ -135,25 +135,25 @@ public class ConfigHubs : ConfigBase, IAggregateRoot
     /// <summary>
     /// Node menus in the input are skipped. The rules match ConfigNodes.AddOrUpdateConfigMenus.
     /// </summary>
-    public override void AddOrUpdateConfigMenus(IEnumerable<ConfigMenuBase> configNodeMenus)
+    public override void AddOrUpdateConfigMenus(IEnumerable<ConfigMenuBase> configMenus)
     {
-        foreach (var menu in configNodeMenus)
+        foreach (var menu in configMenus)
         {
-            if (menu is not ConfigHubMenu cnm)
+            if (menu is not ConfigHubMenu hubMenu)
                 continue;
 
-            var localItem = ConfigHubMenus.Find(x => x.MenuId == cnm.MenuId);
+            var localItem = ConfigHubMenus.Find(x => x.MenuId == hubMenu.MenuId);
 
             if (localItem is null)
             {
-                ConfigHubMenus.Add(cnm);
+                ConfigHubMenus.Add(hubMenu);
                 continue;
             }
 
-            localItem.Order = cnm.Order;
+            localItem.Order = hubMenu.Order;
 
-            if (cnm.Label?.TransatableItemValues?.Any() ?? false)
-                localItem.SetLabelTranslation(cnm.Label
+            if (hubMenu.Label?.TransatableItemValues?.Any() ?? false)
+                localItem.SetLabelTranslation(hubMenu.Label
                     .TransatableItemValues
                     .ToDictionary(x => x.Language, x => x.Value));
         }
@@ -163,15 +163,15 @@ public class ConfigHubs : ConfigBase, IAggregateRoot
     /// Removes hub menus missing from the input, then upserts the rest. An empty input clears all
     /// menus.
     /// </summary>
-    public override void SetConfigMenus(IEnumerable<ConfigMenuBase> configNodeMenus)
+    public override void SetConfigMenus(IEnumerable<ConfigMenuBase> configMenus)
     {
-        var ids = configNodeMenus
+        var ids = configMenus
             .Where(x => x is ConfigHubMenu)
             .Select(x => x.MenuId)
             .ToHashSet();
 
         ConfigHubMenus.RemoveAll(x => !ids.Contains(x.MenuId));
 
-        AddOrUpdateConfigMenus(configNodeMenus);
+        AddOrUpdateConfigMenus(configMenus);
     }
 }

@@ -179,9 +179,9 @@ namespace ItemContainers.Domain.Entities.ItemContainers
             }
         }
 
-        public void AddHubs(List<ConfigHubs> configNodes)
+        public void AddHubs(List<ConfigHubs> configHubs)
         {
-            _configHubs.AddRange(configNodes);
+            _configHubs.AddRange(configHubs);
         }
         
         /// <summary>
