@@ -37,9 +37,9 @@ namespace ItemContainers.Domain
 
             CreateMap<ItemContainerDto, ItemContainer>()
                 .ForMember(d => d.ItemContainerId, o => { o.MapFrom(s => (s.Id)); })
-                .ForMember(s => s.UserFk, d => { d.MapFrom(s => s.UserId); })
-                .ForMember(s => s.Title, o => { o.Ignore(); })
-                .ForMember(s => s.Item, d => { d.Ignore(); })
+                .ForMember(d => d.UserFk, o => { o.MapFrom(s => s.UserId); })
+                .ForMember(d => d.Title, o => { o.Ignore(); })
+                .ForMember(d => d.Item, o => { o.Ignore(); })
                 .ForMember(d => d.ConfigNodes, o => { o.Ignore(); })
                 .ForMember(d => d.ConfigHubs, o => { o.Ignore(); })
                 .ForMember(d => d.SharedOnNodes, o => { o.Ignore(); })
@@ -110,7 +110,7 @@ namespace ItemContainers.Domain
                 .ForMember(d => d.ConfigFk, o => { o.MapFrom(s => s.ConfigId); })
                 .ForMember(d => d.MenuId, o => { o.MapFrom(s => s.MenuId); })
                 .ForMember(d => d.Order, o => { o.MapFrom(s => s.Order); })
-                .ForMember(s => s.Label, o => { o.Ignore(); })
+                .ForMember(d => d.Label, o => { o.Ignore(); })
                 .AfterMap((src, dest,context) => {dest.SetLabelTranslation(src.Label);});
             
             
@@ -124,7 +124,7 @@ namespace ItemContainers.Domain
                 .ForMember(d => d.ConfigFk, o => { o.MapFrom(s => s.ConfigId); })
                 .ForMember(d => d.MenuId, o => { o.MapFrom(s => s.MenuId); })
                 .ForMember(d => d.Order, o => { o.MapFrom(s => s.Order); })
-                .ForMember(s => s.Label, o => { o.Ignore(); })
+                .ForMember(d => d.Label, o => { o.Ignore(); })
                 .AfterMap((src, dest,context) => {dest.SetLabelTranslation(src.Label);});
             
             
@@ -184,24 +184,24 @@ namespace ItemContainers.Domain
                 .AfterMap((src, dest, context) => { dest.Levels = context.Mapper.Map<List<FilterLevelDto>>(src.FilterLevels); });
             
             CreateMap<FilterDto, Filter>()
-                .ForMember(s => s.Id, o => { o.MapFrom(d => d.Id);})
-                .ForMember(s => s.Code, o => { o.MapFrom(d => d.Code); })
-                .ForMember(s => s.Name, o => { o.Ignore();})
-                .ForMember(s => s.FilterLevels, o => { o.Ignore(); })
+                .ForMember(d => d.Id, o => { o.MapFrom(s => s.Id);})
+                .ForMember(d => d.Code, o => { o.MapFrom(s => s.Code); })
+                .ForMember(d => d.Name, o => { o.Ignore();})
+                .ForMember(d => d.FilterLevels, o => { o.Ignore(); })
                 .AfterMap((src, dest) => { dest.SetNameTranslation(src.Name); })
                 .AfterMap((src, dest,context) => {dest.SetLevels(context.Mapper.Map<List<FilterLevels>>(src.Levels));});
 
             CreateMap<FilterLevelDto, FilterLevels>()
-                .ForMember(s => s.Id, o => { o.Ignore();})
-                .ForMember(s => s.Level, o => { o.MapFrom(d => d.Level); })
-                .ForMember(s => s.Label, o => { o.Ignore();})
+                .ForMember(d => d.Id, o => { o.Ignore();})
+                .ForMember(d => d.Level, o => { o.MapFrom(s => s.Level); })
+                .ForMember(d => d.Label, o => { o.Ignore();})
                 .AfterMap((src, dest,context) => {dest.SetValues(SetFilterValuesDto(src,src.Values, context.Mapper));})
                 .AfterMap((src, dest) => { dest.SetLabelTranslation(src.Label); });
             
             
             CreateMap<FilterLevels, FilterLevelDto>()
                 .ForMember(d => d.Label , o =>{o.MapFrom(s => s.Label.TransatableItemValues.ToDictionary(val => val.Language, val => val.Value));})
-                .ForMember(d => d.Level  , o =>{o.MapFrom(d => d.Level);})
+                .ForMember(d => d.Level  , o =>{o.MapFrom(s => s.Level);})
                 .ForMember(d => d.Values  , o =>{o.MapFrom(s => s.FiltersValues.ToDictionary(key => key.Language,val => GetFilterValue(val.Value)));});
 
 
@@ -266,15 +266,15 @@ namespace ItemContainers.Domain
                 {
                     itemsDto = new ItemDto[itemsGroup.Count][];
                     
-                    int Row = 0;
+                    int row = 0;
                     itemsGroup.ForEach(c =>
                     {
-                        itemsDto[Row] = new ItemDto[c.Count()];
+                        itemsDto[row] = new ItemDto[c.Count()];
                         int column = 0;
                         // The shared column counter restarts for each row group, so each row array
                         // has exactly as many cells as items in that row.
-                        c.ToList().ForEach(f => { itemsDto[Row][column] = mapper.Map<ItemDto>(f); column++; });
-                        Row++;
+                        c.ToList().ForEach(f => { itemsDto[row][column] = mapper.Map<ItemDto>(f); column++; });
+                        row++;
                                
                     });
                 }
@@ -286,13 +286,13 @@ namespace ItemContainers.Domain
         /// Flattens the client's row-by-column grid into entities for SetItem on the container. A
         /// null grid yields an empty list rather than null.
         /// </summary>
-        private List<Item> SetItem(int itemContainerid,IReadOnlyCollection<Item> items, ItemDto[][] itemDto, IRuntimeMapper mapper,ItemContainerType type)
+        private List<Item> SetItem(int itemContainerId,IReadOnlyCollection<Item> items, ItemDto[][] itemDto, IRuntimeMapper mapper,ItemContainerType type)
         {
-            var itens = new List<Item>();
+            var newItems = new List<Item>();
 
             if (itemDto == null)
             {
-                return itens;
+                return newItems;
             }
             
             foreach (var i in itemDto)
@@ -303,7 +303,7 @@ namespace ItemContainers.Domain
                     // Every incoming cell is stamped with the container id from the client object
                     // before mapping, so a cell carrying a different container id is moved to this
                     // one.
-                    item.ItemContainerId = itemContainerid;
+                    item.ItemContainerId = itemContainerId;
                 
                     // An incoming item whose ItemId already exists in the stored collection is
                     // skipped, so it is neither re-added nor changed. Only new ids reach the
@@ -321,16 +321,16 @@ namespace ItemContainers.Domain
                     if ((type == ItemContainerType.Widget || type == ItemContainerType.WidgetDashboard) &&  item.Type.ToLower()  == nameof(ItemViewTemplateDto).ToLower())
                     {
                         // stored as a snapshot
-                        itens.Add(mapper.Map<ItemViewTemplateDto, ItemViewSnapshot>(item as ItemViewTemplateDto));
+                        newItems.Add(mapper.Map<ItemViewTemplateDto, ItemViewSnapshot>(item as ItemViewTemplateDto));
                     }
                     else
                     {
-                        itens.Add(mapper.Map<ItemDto, Item>(item));
+                        newItems.Add(mapper.Map<ItemDto, Item>(item));
                     }
                 }
             }
 
-            return itens;
+            return newItems;
         }
     }
 }
