@@ -103,23 +103,23 @@ namespace ItemContainers.Domain.Authorization
 
             // Each id becomes one entry carrying the same permission name. For example, ids {4, 9}
             // with auth Read become two entries, (4, "Read") and (9, "Read").
-            var dbList = nodeIds?.Select(x => new NodeAuthorization
+            var nodeAuthorizations = nodeIds?.Select(x => new NodeAuthorization
             {
                 NodeId = x,
                 Authorization = auth.ToString()
             }).ToList();
 
-            if (dbList == null)
+            if (nodeAuthorizations == null)
             {
-                dbList = new List<NodeAuthorization>();
-                dbList.Add(new NodeAuthorization
+                nodeAuthorizations = new List<NodeAuthorization>();
+                nodeAuthorizations.Add(new NodeAuthorization
                 {
                     Authorization = auth.ToString(),
                     NodeId = null
                 });
             }
 
-            var data = DataBrowserJsonSerializer.SerializeObject(dbList, true);
+            var data = DataBrowserJsonSerializer.SerializeObject(nodeAuthorizations, true);
             var payload = new StringContent(data, Encoding.UTF8, "application/json");
             Uri requestUri;
             try
@@ -217,23 +217,23 @@ namespace ItemContainers.Domain.Authorization
             var token = TokenUtility.GetBearerTokenFromRequestHeader(specificHeaders);
             var language = LanguageUtility.GetUserLanguage(specificHeaders);
 
-            var dbList = nodeIds?.Select(x => new NodeAuthorization
+            var nodeAuthorizations = nodeIds?.Select(x => new NodeAuthorization
             {
                 NodeId = x,
                 Authorization = auth.ToString()
             }).ToList();
 
-            if (dbList == null)
+            if (nodeAuthorizations == null)
             {
-                dbList = new List<NodeAuthorization>();
-                dbList.Add(new NodeAuthorization
+                nodeAuthorizations = new List<NodeAuthorization>();
+                nodeAuthorizations.Add(new NodeAuthorization
                 {
                     Authorization = auth.ToString(),
                     NodeId = null
                 });
             }
 
-            var data = DataBrowserJsonSerializer.SerializeObject(dbList, true);
+            var data = DataBrowserJsonSerializer.SerializeObject(nodeAuthorizations, true);
             var payload = new StringContent(data, Encoding.UTF8, "application/json");
             Uri requestUri;
             try

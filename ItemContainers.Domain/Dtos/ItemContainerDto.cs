@@ -47,7 +47,7 @@ public class ItemContainerDto
     /// </summary>
     public List<int> GetNodes()
     {
-        var ret = new List<int>();
+        var nodeIds = new List<int>();
 
         if (Item is not null)
         {
@@ -55,11 +55,11 @@ public class ItemContainerDto
             {
                 foreach (var col in row)
                 {
-                    ret.AddRange(col.GetNodes());
+                    nodeIds.AddRange(col.GetNodes());
                 }
             }
         }
 
-        return ret;
+        return nodeIds;
     }
 }

@@ -17,14 +17,14 @@ namespace ItemContainers.Domain.Helpers.Utils
             }
 
             // SingleOrDefault throws if the user holds more than one "uid" claim.
-            var userNodeCode = user.Claims.Where(c => c.Type == "uid").Select(c => c.Value).SingleOrDefault();
-            if (userNodeCode == null)
+            var uidClaimValue = user.Claims.Where(c => c.Type == "uid").Select(c => c.Value).SingleOrDefault();
+            if (uidClaimValue == null)
             {
                 return uid;
             }
 
             // On failure TryParse sets uid to 0, so a non-numeric claim yields 0, not -1.
-            int.TryParse(userNodeCode, out uid);
+            int.TryParse(uidClaimValue, out uid);
 
             return uid;
         }
