@@ -25,11 +25,11 @@ namespace DataBrowser.AC.DataflowDsdUtility
         /// when no specific type is given.
         /// </summary>
         public static async Task<DataflowEndPointWithRelatedArtefacts> GetDataflowAndRelatedArtefacts(
-            INodeConfigService _nodeConfigService,
-            IEndPointConnectorFactory _endPointConnectorFactory,
-            IRequestContext _requestContext,
-            string dataflowId, IDatabrowserMemoryCache _dataBrowserMemoryCache,
-            ILoggerFactory _loggerFactory,
+            INodeConfigService nodeConfigService,
+            IEndPointConnectorFactory endPointConnectorFactory,
+            IRequestContext requestContext,
+            string dataflowId, IDatabrowserMemoryCache dataBrowserMemoryCache,
+            ILoggerFactory loggerFactory,
             bool useCache,
             global::DatabrowserAPI.INF.Domain.Models.ArtefactType.ReferenceDetailEnumType references,
             global::DatabrowserAPI.INF.Domain.Models.ArtefactType.ResponseDetailEnumType referenceDetail = global::DatabrowserAPI.INF.Domain.Models.ArtefactType.ResponseDetailEnumType.Full,
@@ -38,20 +38,20 @@ namespace DataBrowser.AC.DataflowDsdUtility
 
 
             var nodeConfig =
-                await _nodeConfigService.GenerateNodeConfigAsync(_requestContext.NodeId).ConfigureAwait(true);
-            var endPointConnector = await _endPointConnectorFactory.Create(nodeConfig, _requestContext, _loggerFactory, true).ConfigureAwait(true);
+                await nodeConfigService.GenerateNodeConfigAsync(requestContext.NodeId).ConfigureAwait(true);
+            var endPointConnector = await endPointConnectorFactory.Create(nodeConfig, requestContext, loggerFactory, true).ConfigureAwait(true);
             endPointConnector.TryUseCache = useCache;
 
             // A linked dataflow may live on another node, so the node config and connector
             // returned here replace the local ones. Every later query must use them, or it would
             // ask the wrong node.
-            var d = await GetRealDataflow(dataflowId, nodeConfig, endPointConnector, _loggerFactory, _dataBrowserMemoryCache, _requestContext, _endPointConnectorFactory, _nodeConfigService);
+            var realDataflow = await GetRealDataflow(dataflowId, nodeConfig, endPointConnector, loggerFactory, dataBrowserMemoryCache, requestContext, endPointConnectorFactory, nodeConfigService);
 
-            nodeConfig = d.NodeConfiguration;
-            endPointConnector = d.EndPointConnector;
+            nodeConfig = realDataflow.NodeConfiguration;
+            endPointConnector = realDataflow.EndPointConnector;
 
 
-            var dataflow = d.Dataflow;
+            var dataflow = realDataflow.Dataflow;
 
             ArtefactContainer? relatedArtefacts = null;
             if (dataflow != null && references != ArtefactType.ReferenceDetailEnumType.None && references != ArtefactType.ReferenceDetailEnumType.Self)
@@ -68,13 +68,13 @@ namespace DataBrowser.AC.DataflowDsdUtility
                     {
                         // Only Base keeps Base depth. All and ChildParent both ask for
                         // ChildParent.
-                        var relatedArtefactArtefacts = await endPointConnector.GetArtefactAsync(
+                        var relatedDataflowArtefacts = await endPointConnector.GetArtefactAsync(
                                 ArtefactType.ArtefactEnumType.Dataflow, dataflow.Id,
                                 references == ArtefactType.ReferenceDetailEnumType.Base
                                     ? ArtefactType.ReferenceDetailEnumType.Base
                                     : ArtefactType.ReferenceDetailEnumType.ChildParent, referenceDetail, true, true)
                             .ConfigureAwait(true);
-                        if (relatedArtefactArtefacts != null)
+                        if (relatedDataflowArtefacts != null)
                         {
                             if (relatedArtefacts == null)
                             {
@@ -83,8 +83,8 @@ namespace DataBrowser.AC.DataflowDsdUtility
 
                             // The dataflow is already held in Dataflow, so it is dropped here
                             // before merging to keep it out of RelatedArtefacts.
-                            relatedArtefactArtefacts.Dataflows = null;
-                            relatedArtefacts.MergeWith(relatedArtefactArtefacts);
+                            relatedDataflowArtefacts.Dataflows = null;
+                            relatedArtefacts.MergeWith(relatedDataflowArtefacts);
                         }
                     }
 
@@ -148,12 +148,11 @@ namespace DataBrowser.AC.DataflowDsdUtility
                                 {
                                     if (da != null)
                                     {
-                                        var to = da;
                                         // Mirrors GetRealDataflow: a dataflow with no selection
                                         // mode gets the node default under "EN", so callers always
                                         // find at least one entry.
-                                        to.CriteriaSelectionMode ??= new Dictionary<string, string>();
-                                        if (!to.CriteriaSelectionMode.Any())
+                                        da.CriteriaSelectionMode ??= new Dictionary<string, string>();
+                                        if (!da.CriteriaSelectionMode.Any())
                                         {
                                             da.CriteriaSelectionMode.Add("EN", nodeConfig.CriteriaSelectionMode);
                                         }
@@ -208,10 +207,9 @@ namespace DataBrowser.AC.DataflowDsdUtility
             {
                 foreach (var criteria in notDisplayCriteria)
                 {
-                    var partId = criteria.Id;
                     if (criteria.Values == null || !criteria.Values.Any())
                     {
-                        dimensionsToHide.Add(partId);
+                        dimensionsToHide.Add(criteria.Id);
                     }
                 }
             }
@@ -269,10 +267,9 @@ namespace DataBrowser.AC.DataflowDsdUtility
 
             if (dataflow != null)
             {
-                var d = dataflow;
                 // The dataflow object from the connector is modified in place, so the default
                 // selection mode may show up wherever that instance is shared.
-                d.CriteriaSelectionMode ??= new Dictionary<string, string>();
+                dataflow.CriteriaSelectionMode ??= new Dictionary<string, string>();
                 if (!dataflow.CriteriaSelectionMode.Any())
                 {
                     // The default comes from the node config of the source node, so a linked
