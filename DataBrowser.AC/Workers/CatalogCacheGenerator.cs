@@ -31,7 +31,7 @@ namespace DataBrowser.AC.Workers
         private readonly IRepository<Hub> _repositoryHub;
 
         public CatalogCacheGenerator(
-            IDatabrowserCatalogCache databrowserCataLogCache,
+            IDatabrowserCatalogCache dataBrowserCatalogCache,
             IDatabrowserMemoryCache dataBrowserMemoryCache,
             IDataBrowserCatalog dataBrowserCatalog,
             IRequestContext requestContext,   
@@ -41,7 +41,7 @@ namespace DataBrowser.AC.Workers
             IMapper mapper
             )
         {
-            _dataBrowserCatalogCache = databrowserCataLogCache;
+            _dataBrowserCatalogCache = dataBrowserCatalogCache;
             _dataBrowserMemoryCache = dataBrowserMemoryCache;
             _dataBrowserCatalog = dataBrowserCatalog;
             _requestContext = requestContext;
@@ -106,14 +106,14 @@ namespace DataBrowser.AC.Workers
                         _logger.LogError("Error during clear memory cache: {e}",  ex);
                     }
                     
-                    foreach (var l in langs)
+                    foreach (var lang in langs)
                     {
                         // GetNodeCatalog receives only the node type, so the node and language
                         // come from the request context. The context must be reset on every
                         // iteration, before the call.
                         _requestContext.OverwriteNodeId(nodeId);
                         _requestContext.OverwriteNodeCode(nodeCode);
-                        _requestContext.OverwriteUserLang(l);
+                        _requestContext.OverwriteUserLang(lang);
 
 
                         _logger.LogDebug("Begin process to generate catalogtree");

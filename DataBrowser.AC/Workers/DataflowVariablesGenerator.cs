@@ -190,9 +190,9 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
                     continue;
                 }
 
-                NodeCatalogModelView categoryGroupModelViews = DataBrowserJsonSerializer.DeserializeObject<NodeCatalogModelView>(jsonCat);
-                var atLeastOneCategorizedDataset = categoryGroupModelViews.DatasetMap != null && categoryGroupModelViews.DatasetMap.Any();
-                var atLeastOneNoCategorizedDataset = categoryGroupModelViews.DatasetUncategorized != null && categoryGroupModelViews.DatasetUncategorized.Any();
+                NodeCatalogModelView nodeCatalog = DataBrowserJsonSerializer.DeserializeObject<NodeCatalogModelView>(jsonCat);
+                var atLeastOneCategorizedDataset = nodeCatalog.DatasetMap != null && nodeCatalog.DatasetMap.Any();
+                var atLeastOneNoCategorizedDataset = nodeCatalog.DatasetUncategorized != null && nodeCatalog.DatasetUncategorized.Any();
 
                 if (!atLeastOneCategorizedDataset && !atLeastOneNoCategorizedDataset)
                 {
@@ -202,7 +202,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
 
                 // Categorized datasets can only be reached through category groups. Without groups
                 // they could not be placed, so this language is skipped for the node.
-                if (atLeastOneCategorizedDataset && (categoryGroupModelViews.CategoryGroups == null || !categoryGroupModelViews.CategoryGroups.Any()))
+                if (atLeastOneCategorizedDataset && (nodeCatalog.CategoryGroups == null || !nodeCatalog.CategoryGroups.Any()))
                 {
                     _logger.LogInformation("Catalog for node {nodeCode} has no CategoryGroups", nodeCode);
                     continue;
@@ -210,7 +210,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
 
                 // Groups with no categorized datasets make the node and language be skipped, even
                 // when uncategorized datasets exist.
-                if (categoryGroupModelViews.CategoryGroups != null && categoryGroupModelViews.CategoryGroups.Any() && !atLeastOneCategorizedDataset)
+                if (nodeCatalog.CategoryGroups != null && nodeCatalog.CategoryGroups.Any() && !atLeastOneCategorizedDataset)
                 {
                     _logger.LogInformation("Catalog for node {nodeCode} has no Categorized Datasets", nodeCode);
                     continue;
@@ -220,8 +220,8 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
                 {
                     // ProcessCategoriesAsync looks up titles and sources in this field. It must be
                     // set before the recursion starts and is replaced for each language.
-                    _datasetMap = categoryGroupModelViews.DatasetMap;
-                    foreach (var cg in categoryGroupModelViews.CategoryGroups)
+                    _datasetMap = nodeCatalog.DatasetMap;
+                    foreach (var cg in nodeCatalog.CategoryGroups)
                     {
                         _logger.LogInformation("Proccesing Category Group {label}", cg.Label);
                         await ProcessCategoriesAsync(cg.Categories, new List<string> { cg.Label }, currentNode.NodeId, nodeCode).ConfigureAwait(true);
@@ -230,7 +230,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
 
                 if (atLeastOneNoCategorizedDataset)
                 {
-                    foreach (var dataflow in categoryGroupModelViews.DatasetUncategorized)
+                    foreach (var dataflow in nodeCatalog.DatasetUncategorized)
                     {
                         var dataflowId = dataflow.Identifier;
                         var dataflowTitle = dataflow.Title;
@@ -577,11 +577,11 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
     /// <returns>The measure dimension or default value</returns>
     private Dimension? GetMeasureDimension(List<Dimension> dimensions)
     {
-        var dimensionParameter = dimensions.FirstOrDefault(d => d.Type == DimensionType.Measure);
+        var measureDimension = dimensions.FirstOrDefault(d => d.Type == DimensionType.Measure);
         // A dimension typed as Measure wins. Otherwise the first dimension whose id is in the
         // configured list is used, and no match means no indicators.
-        dimensionParameter = dimensionParameter ?? dimensions.FirstOrDefault(d => _dataflowVariablesGeneratorWorkerConfig.Dimensions.Contains(d.Id.ToUpperInvariant()));
-        return dimensionParameter;
+        measureDimension = measureDimension ?? dimensions.FirstOrDefault(d => _dataflowVariablesGeneratorWorkerConfig.Dimensions.Contains(d.Id.ToUpperInvariant()));
+        return measureDimension;
     }
 
     /// <summary>
@@ -624,10 +624,9 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
                         var matchingCode = dataflowMetadata.ConceptSchemes.Where(cs => cs.Id.Equals(dimension.ConceptRef.Id)).SelectMany(x => x.Items).FirstOrDefault(x => x.Id == conceptId);
                         if (matchingCode?.Names != null)
                         {
-                            var tmpCode = matchingCode.Names;
                             // Language keys are lower-cased so they match the lower-case user
                             // language used in the lookups below.
-                            multiLangArticolation = tmpCode.ToDictionary(x => x.Key.ToLowerInvariant(), x => x.Value);
+                            multiLangArticolation = matchingCode.Names.ToDictionary(x => x.Key.ToLowerInvariant(), x => x.Value);
                         }
                     }
                 }
@@ -802,7 +801,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
     {
         // Rows are sorted by dataflow id, so indicator clones sit next to their original row.
         // Every row has this key because CreateDataflowVariable always adds it.
-        var orderfataflowVariables = _dataflowVariables.OrderBy(dfv => dfv.Values.First(v => v.Key.Equals("dataflowid", StringComparison.InvariantCultureIgnoreCase)).Value).ToList();
+        var orderedDataflowVariables = _dataflowVariables.OrderBy(dfv => dfv.Values.First(v => v.Key.Equals("dataflowid", StringComparison.InvariantCultureIgnoreCase)).Value).ToList();
 
         foreach (var exporterType in _exporters)
         {
@@ -813,7 +812,7 @@ public class DataflowVariablesGenerator : IDataflowVariablesGenerator
             if (exporter != null)
             {
                 _logger.LogDebug("Exporter for {exporterType} found", exporterType);
-                exporter.Export(nodeCode, lang, orderfataflowVariables, _dataflowVariablesGeneratorWorkerConfig.Headers);
+                exporter.Export(nodeCode, lang, orderedDataflowVariables, _dataflowVariablesGeneratorWorkerConfig.Headers);
             }
             else
             {

@@ -141,14 +141,14 @@ namespace DataBrowser.AC.Workers
                     lastObservation = dataflow.LastNObservations.First().Value;
                 }
 
-                var request1 = new DataFromDataflowRequest
+                var request = new DataFromDataflowRequest
                 {
                     DataflowId = dataflow.Id,
                     DataCriterias = dataCriterias,
                     TryUseCompatibleKeyCache = false,
                     LastNObservations = lastObservation
                 };
-                await this._mediatorService.Send<DataflowData>(request1).ConfigureAwait(true);
+                await this._mediatorService.Send<DataflowData>(request).ConfigureAwait(true);
             }
             catch (Exception e)
             {

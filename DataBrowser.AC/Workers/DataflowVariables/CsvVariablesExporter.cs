@@ -39,7 +39,7 @@ public class CsvVariablesExporter : VariablesExporter, IVariablesExporter
 
         // UTF8Encoding(true) writes a byte order mark, so spreadsheet tools read the file as
         // UTF-8. Disposing the CsvWriter also closes this writer.
-        var myFile = new StreamWriter(tmpExportFilePath, false, new System.Text.UTF8Encoding(true));
+        var streamWriter = new StreamWriter(tmpExportFilePath, false, new System.Text.UTF8Encoding(true));
         // InvariantCulture keeps the comma delimiter and number format the same whatever the
         // server culture is.
         CsvConfiguration csvConfig = new CsvConfiguration(CultureInfo.InvariantCulture)
@@ -47,7 +47,7 @@ public class CsvVariablesExporter : VariablesExporter, IVariablesExporter
             Encoding = new System.Text.UTF8Encoding(true),
         };
 
-        using (var csv = new CsvWriter(myFile, csvConfig))
+        using (var csv = new CsvWriter(streamWriter, csvConfig))
         {
             // With dynamic records the header line comes from the first record. Later records need
             // the same keys in the same order to line up.

@@ -43,8 +43,8 @@ public class ExcelVariablesExporter : VariablesExporter, IVariablesExporter
         _workbook = new XSSFWorkbook();
         // The sheet name is node and language in lower case, e.g. "abc_en". This is the same
         // pattern as the final file name.
-        string lnge = _nodeCode.ToLowerInvariant() + "_" + _lang.ToLowerInvariant();
-        _currentWorkSheet = CreateWorkSheet(lnge);
+        string sheetName = _nodeCode.ToLowerInvariant() + "_" + _lang.ToLowerInvariant();
+        _currentWorkSheet = CreateWorkSheet(sheetName);
         CreateStyles();
 
         // All cells are filled before Write. The stream has to be closed before CreateExportFile
@@ -121,12 +121,12 @@ public class ExcelVariablesExporter : VariablesExporter, IVariablesExporter
     /// <param name="commentString">The comment to add</param>
     private void SetComment(ICell cell, string commentString)
     {
-        IDrawing comment = _currentWorkSheet.CreateDrawingPatriarch();
+        IDrawing drawing = _currentWorkSheet.CreateDrawingPatriarch();
 
         //Define position of the comment in the spreadsheet
         IClientAnchor anchor = new XSSFClientAnchor(0, 0, 0, 0, cell.ColumnIndex, cell.RowIndex, cell.ColumnIndex + 2, cell.RowIndex + 3) { AnchorType = AnchorType.MoveAndResize };
 
-        IComment newComment = comment.CreateCellComment(anchor);
+        IComment newComment = drawing.CreateCellComment(anchor);
 
         newComment.String = new XSSFRichTextString(commentString);
 
