@@ -58,7 +58,7 @@ namespace DataBrowser.AC
                     // null throws. Only a null node yields null.
                     opt.MapFrom((src, _) => src != null ? src.Extras.Select(i =>
                     {
-                        ExtraDto vttExtraDto = new()
+                        ExtraDto extraDto = new()
                         {
                             Key = i.Key,
                             ValueType = i.ValueType,
@@ -68,9 +68,9 @@ namespace DataBrowser.AC
                         // Translations go on a separate step because the translatable item may be
                         // missing; the extra then keeps a null Transaltes table instead of
                         // failing.
-                        vttExtraDto.Transaltes = i?.TransatableItem?.TransatableItemValues?.ToDictionary(k => k.Language, k => k.Value);
+                        extraDto.Transaltes = i?.TransatableItem?.TransatableItemValues?.ToDictionary(k => k.Language, k => k.Value);
                         
-                        return vttExtraDto;
+                        return extraDto;
                     }) : null);
                 })
                 .ForMember(dest => dest.Title, opt =>
