@@ -33,13 +33,13 @@ namespace DataBrowser.INF.GeometryDb
         /// </summary>
         private async Task<string> CreateIdsTempTable(bool idIsNumeric, string schema)
         {
-            var myschema = string.IsNullOrEmpty(schema) ? "" : schema;
+            var schemaPrefix = string.IsNullOrEmpty(schema) ? "" : schema;
             // A GUID with '-' replaced by '_' keeps the name a valid unquoted identifier and
             // unique for each call.
             var tableName = "tmp_" + Guid.NewGuid().ToString().Replace('-', '_');
             var idType = idIsNumeric ? "[numeric](38, 8)" : "nvarchar(255)";
             var connectionString = _dbDefinition.GetConnectionString();
-            var query = $@"CREATE TABLE {myschema}{tableName} 
+            var query = $@"CREATE TABLE {schemaPrefix}{tableName} 
                          (
                             ID {idType} NOT NULL
                             PRIMARY KEY CLUSTERED 
@@ -80,12 +80,12 @@ namespace DataBrowser.INF.GeometryDb
         /// </summary>
         private static DataTable CreateIdsDataTable(bool idIsNumeric, List<string> items)
         {
-            var tab = new DataTable();
-            var typ = idIsNumeric ? typeof(long) : typeof(string);
-            tab.Columns.Add(new DataColumn("ID", typ));
+            var idsTable = new DataTable();
+            var columnType = idIsNumeric ? typeof(long) : typeof(string);
+            idsTable.Columns.Add(new DataColumn("ID", columnType));
             foreach (var item in items)
             {
-                var row = tab.NewRow();
+                var row = idsTable.NewRow();
                 if (idIsNumeric)
                 {
                     row["ID"] = long.Parse(item);
@@ -95,10 +95,10 @@ namespace DataBrowser.INF.GeometryDb
                     row["ID"] = item;
                 }
 
-                tab.Rows.Add(row);
+                idsTable.Rows.Add(row);
             }
 
-            return tab;
+            return idsTable;
         }
 
         private async Task<SqlServerBulkData> GetSqlServerBulkDataForTempTable(bool idIsNumeric, SqlConnection conn,
@@ -128,16 +128,16 @@ namespace DataBrowser.INF.GeometryDb
                 }
                 
                 //Bulk transfert
-                var tabCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.CheckConstraints, transaction)
+                var bulkCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.CheckConstraints, transaction)
                 {
                     DestinationTableName = schema + newTableName
                 };
                 
-                tabCopy.ColumnMappings.Add("ID", "ID");
+                bulkCopy.ColumnMappings.Add("ID", "ID");
                 
                 // The copier is returned unused; the caller runs it with TableData and owns its
                 // disposal.
-                sqlServerBulkData.BulkCopy = tabCopy;
+                sqlServerBulkData.BulkCopy = bulkCopy;
                 sqlServerBulkData.TableName = newTableName;
                 sqlServerBulkData.TableData = newTable;
             }
@@ -160,17 +160,17 @@ namespace DataBrowser.INF.GeometryDb
             SqlTransaction transaction, DataTable table)
         {
             var sqlServerBulkData = new SqlServerBulkData();
-            var tabCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.CheckConstraints, transaction)
+            var bulkCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.CheckConstraints, transaction)
             {
                 DestinationTableName = schema + table.TableName
             };
             for (var i = 0; i < table.Columns.Count; i++)
             {
                 var col = table.Columns[i];
-                tabCopy.ColumnMappings.Add(col.ColumnName, col.ColumnName);
+                bulkCopy.ColumnMappings.Add(col.ColumnName, col.ColumnName);
             }
 
-            sqlServerBulkData.BulkCopy = tabCopy;
+            sqlServerBulkData.BulkCopy = bulkCopy;
             sqlServerBulkData.TableName = table.TableName;
             sqlServerBulkData.TableData = table;
             return sqlServerBulkData;

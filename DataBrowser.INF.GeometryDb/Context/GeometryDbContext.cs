@@ -67,12 +67,12 @@ public class GeometryDbContext : DbContext, IGeometryDbContext, IPrefixedDbConte
         {
             // The first method of each config interface is invoked statically with the prefix.
             // This relies on the interface declaring its static factory first.
-            var gc = config.GetMethods().First()?.Invoke(null, new object?[] { Prefix });
-            if (gc != null && gc is IBaseConfig)
+            var configInstance = config.GetMethods().First()?.Invoke(null, new object?[] { Prefix });
+            if (configInstance != null && configInstance is IBaseConfig)
             {
                 // A dynamic dispatch picks the generic ApplyConfiguration overload matching the
                 // runtime entity type.
-                builder.ApplyConfiguration((dynamic)gc);
+                builder.ApplyConfiguration((dynamic)configInstance);
             }
         }
     }

@@ -137,7 +137,7 @@ namespace DataBrowser.INF.GeometryDb.Manager
 
                         //keep only the unique ids of geometries not found yet
                         var alternateUniqueIds = uniqueIdToAltId.Keys
-                            .Except(result.Select(x => (int)x.UniqueId))
+                            .Except(result.Select(x => x.UniqueId))
                             .ToList();
 
                         //request all geometries with one of the unique ids
@@ -166,7 +166,7 @@ namespace DataBrowser.INF.GeometryDb.Manager
                 }
                 else
                 {
-                    var result = await geometriesDb.Select(x => new GeometryDto
+                    return await geometriesDb.Select(x => new GeometryDto
                     {
                         Id = x.Id,
                         NutsLevel = x.NutsLevel,
@@ -174,8 +174,6 @@ namespace DataBrowser.INF.GeometryDb.Manager
                         GeoJson = null,
                         WKT = x.Wkt
                     }).ToListAsync();
-
-                    return result;
                 }
             }
         }
@@ -287,12 +285,10 @@ namespace DataBrowser.INF.GeometryDb.Manager
                 // Labels are grouped case-insensitively, and among same-label rows the one whose
                 // NutsLevel is closest to geoLevel wins. With geoLevel 2 and candidates at levels
                 // 1 and 3, both are at distance 1 and MinBy keeps the first one returned.
-                var result = queryResult
+                return queryResult
                 .GroupBy(x => x.Label.ToLowerInvariant())
                 .Select(x => x.MinBy(y => Math.Abs(geoLevel.Value - y.NutsLevel)))
                 .ToDictionary(x => x.Label.ToLowerInvariant(), x => x.Id);
-
-            return result;
         }
 
 
@@ -301,53 +297,53 @@ namespace DataBrowser.INF.GeometryDb.Manager
         {
             // forceNodeSpecific requests the node's own context for writing. The context is
             // disposed at the end of the method through using.
-            using var guard = await LogAndGetContext("SaveGeometriesRange", nodeCode,  forceNodeSpecific: true);
-            if (guard == null)
+            using var context = await LogAndGetContext("SaveGeometriesRange", nodeCode,  forceNodeSpecific: true);
+            if (context == null)
                 return false;
-            using var transaction = guard.GetDatabase().BeginTransaction();
+            using var transaction = context.GetDatabase().BeginTransaction();
 
 
             try
             {
-                var geometriesDb = guard?.Geometries;
-                _logger.LogInformation($"geometries prima di salvare" + SafeConnectionString(guard));
+                var geometriesDb = context?.Geometries;
+                _logger.LogInformation($"geometries prima di salvare" + SafeConnectionString(context));
                 if (geometriesDb == null)
                     return false;
 
                 // New shapes are saved only when the removal of the old ones succeeds; a node with
                 // no stored shapes counts as removed. This keeps the replacement all-or-nothing
                 // inside the transaction.
-                var mustRemoveGeometries = await guard.RemoveAllRangeAsync(geometriesDb);
+                var geometriesRemoved = await context.RemoveAllRangeAsync(geometriesDb);
 
-                if (mustRemoveGeometries)
+                if (geometriesRemoved)
                 {
 
-                    var isSaved = await guard.SaveRangeChangesAsync(geometries);
+                    var isSaved = await context.SaveRangeChangesAsync(geometries);
                     if (isSaved)
                     {
                         // The deletion and the inserts become visible only on commit. A failed
                         // save rolls back, so the old shapes are restored.
                         transaction.Commit();
-                        _logger.LogInformation($"geometries create corretamente" + SafeConnectionString(guard));
+                        _logger.LogInformation($"geometries create corretamente" + SafeConnectionString(context));
                     }
                     else
                     {
                         transaction.Rollback();
-                        _logger.LogInformation($"geometries applicato un rollback" + SafeConnectionString(guard));
+                        _logger.LogInformation($"geometries applicato un rollback" + SafeConnectionString(context));
                     }
 
-                    _logger.LogInformation($"geometries create corretamente" + SafeConnectionString(guard));
+                    _logger.LogInformation($"geometries create corretamente" + SafeConnectionString(context));
 
                     return isSaved;
                 }
 
-                _logger.LogError($"Errore in creazione db geometries" + SafeConnectionString(guard));
+                _logger.LogError($"Errore in creazione db geometries" + SafeConnectionString(context));
 
                 return false;
             }
             catch (Exception e)
             {
-                _logger.LogError(e, $"Errore in creazione db geometries " + SafeConnectionString(guard));
+                _logger.LogError(e, $"Errore in creazione db geometries " + SafeConnectionString(context));
                 // The transaction is rolled back before the exception is rethrown, so a partial
                 // removal is never committed.
                 transaction.Rollback();
@@ -362,12 +358,12 @@ namespace DataBrowser.INF.GeometryDb.Manager
             // A null nodeCode yields a null context, which callers turn into null, 0 or false.
             if (nodeCode != null)
             {
-                var geometryDbCache =
+                var geometryDbContext =
                     await _dbContextFactory.GetGeometryDbContextAsync(nodeCode, disposeManually, forceNodeSpecific);
-                if (geometryDbCache == null)
+                if (geometryDbContext == null)
                     _logger.LogDebug("Could not create Cache for node {nodeCode}", nodeCode);
 
-                return geometryDbCache;
+                return geometryDbContext;
             }
 
             return null;
