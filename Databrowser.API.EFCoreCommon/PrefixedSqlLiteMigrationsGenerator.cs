@@ -33,7 +33,7 @@ namespace Databrowser.API.EFCoreCommon
         /// "Users" into "app_Users" and leaves "app_Users" as it is. This keeps repeated calls on
         /// the same operation harmless.
         /// </summary>
-        protected virtual string Prefix(string name) => name != null ? _prefix != null ? !name.StartsWith(_prefix) ? _prefix + name : name : name : (string)null;
+        protected virtual string Prefix(string name) => name != null ? _prefix != null ? !name.StartsWith(_prefix) ? _prefix + name : name : name : null;
 
         public override IReadOnlyList<MigrationCommand> Generate(
           IReadOnlyList<MigrationOperation> operations,
@@ -115,25 +115,25 @@ namespace Databrowser.API.EFCoreCommon
                 operation.PrimaryKey.Table = Prefix(operation.PrimaryKey.Table);
             }
 
-            foreach (var col in operation.Columns)
+            foreach (var column in operation.Columns)
             {
-                col.Table = Prefix(col.Table);
+                column.Table = Prefix(column.Table);
             }
-            foreach (var col in operation.CheckConstraints)
+            foreach (var checkConstraint in operation.CheckConstraints)
             {
-                col.Table = Prefix(col.Table);
-                col.Name = Prefix(col.Name);
+                checkConstraint.Table = Prefix(checkConstraint.Table);
+                checkConstraint.Name = Prefix(checkConstraint.Name);
             }
-            foreach (var col in operation.UniqueConstraints)
+            foreach (var uniqueConstraint in operation.UniqueConstraints)
             {
-                col.Name = Prefix(col.Name);
-                col.Table = Prefix(col.Table);
+                uniqueConstraint.Name = Prefix(uniqueConstraint.Name);
+                uniqueConstraint.Table = Prefix(uniqueConstraint.Table);
             }
-            foreach (var col in operation.ForeignKeys)
+            foreach (var foreignKey in operation.ForeignKeys)
             {
-                col.Name = Prefix(col.Name);
-                col.Table = Prefix(col.Table);
-                col.PrincipalTable = Prefix(col.PrincipalTable);
+                foreignKey.Name = Prefix(foreignKey.Name);
+                foreignKey.Table = Prefix(foreignKey.Table);
+                foreignKey.PrincipalTable = Prefix(foreignKey.PrincipalTable);
             }
             base.Generate(operation, model, builder, terminate);
         }
@@ -257,11 +257,11 @@ namespace Databrowser.API.EFCoreCommon
 
             // Captures the quoted table names that follow ef_temp_ in the SQL, so that the
             // matching real table names can be prefixed too.
-            var compiledRegex = Regex.Matches(operation.Sql, @"\""ef_temp_(?<tableName>[^\""]*)\""");
+            var tempTableMatches = Regex.Matches(operation.Sql, @"\""ef_temp_(?<tableName>[^\""]*)\""");
             // Every ef_temp_ occurrence gets the prefix, because the names captured above were
             // taken before this replace and are prefixed separately below.
             operation.Sql = operation.Sql.Replace("ef_temp_", _prefix + "ef_temp_");
-            foreach (var tableName in compiledRegex.Select(x => x.Groups["tableName"].Value))
+            foreach (var tableName in tempTableMatches.Select(x => x.Groups["tableName"].Value))
             {
                 // Every quoted occurrence of the captured name is replaced, not only the one
                 // inside the temp name. Prefix skips names that already start with the prefix, so

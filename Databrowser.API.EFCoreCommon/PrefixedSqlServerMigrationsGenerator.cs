@@ -130,23 +130,23 @@ namespace Databrowser.API.EFCoreCommon
                 operation.PrimaryKey.Name = Prefix(operation.PrimaryKey.Name);
                 operation.PrimaryKey.Table = Prefix(operation.PrimaryKey.Table);
             }
-            foreach (var c in operation.Columns)
-                c.Table = Prefix(c.Table);
-            foreach (var c in operation.CheckConstraints)
+            foreach (var column in operation.Columns)
+                column.Table = Prefix(column.Table);
+            foreach (var checkConstraint in operation.CheckConstraints)
             {
-                c.Table = Prefix(c.Table);
-                c.Name = Prefix(c.Name);
+                checkConstraint.Table = Prefix(checkConstraint.Table);
+                checkConstraint.Name = Prefix(checkConstraint.Name);
             }
-            foreach (var c in operation.UniqueConstraints)
+            foreach (var uniqueConstraint in operation.UniqueConstraints)
             {
-                c.Name = Prefix(c.Name);
-                c.Table = Prefix(c.Table);
+                uniqueConstraint.Name = Prefix(uniqueConstraint.Name);
+                uniqueConstraint.Table = Prefix(uniqueConstraint.Table);
             }
-            foreach (var c in operation.ForeignKeys)
+            foreach (var foreignKey in operation.ForeignKeys)
             {
-                c.Name = Prefix(c.Name);
-                c.Table = Prefix(c.Table);
-                c.PrincipalTable = Prefix(c.PrincipalTable);
+                foreignKey.Name = Prefix(foreignKey.Name);
+                foreignKey.Table = Prefix(foreignKey.Table);
+                foreignKey.PrincipalTable = Prefix(foreignKey.PrincipalTable);
             }
             base.Generate(operation, model, builder, terminate);
         }

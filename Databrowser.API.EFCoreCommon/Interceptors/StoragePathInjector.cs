@@ -13,8 +13,8 @@ namespace Databrowser.API.EFCoreCommon.Interceptors
         {
             // Entities that do not want the path, or contexts that do not provide one, are left
             // alone.
-            if (instance is IInjectStoragePath toInjectbale && materializationData.Context is IStoragePathSource sosurce)
-                toInjectbale.StoragePath = sosurce.StoragePath;
+            if (instance is IInjectStoragePath injectable && materializationData.Context is IStoragePathSource source)
+                injectable.StoragePath = source.StoragePath;
             return instance;
         }
     }
